@@ -670,7 +670,7 @@ namespace ZenlaLin
                                             tsHexStr2[j] = ts[j];
                                             tsHex[j] = ts2[j];
                                         }
-                                        System.Windows.MessageBox.Show(String.Format("发送的功能码{0}与接受的功能码{1}不一致", BitConverter.ToString(tsHexStr2), BitConverter.ToString(tsHex)));
+                                        System.Windows.Forms.MessageBox.Show(String.Format("发送的功能码{0}与接受的功能码{1}不一致", BitConverter.ToString(tsHexStr2), BitConverter.ToString(tsHex)));
                                     }
                                     this.MbError(ERROR_CRCERROR);
                                     mb_status = (int)MB_STATUS.MB_FREE;

@@ -65,6 +65,7 @@ namespace ZenlaLin
             this.Btn_Stop.TabIndex = 2;
             this.Btn_Stop.Text = "停止";
             this.Btn_Stop.UseVisualStyleBackColor = true;
+            this.Btn_Stop.Click += new System.EventHandler(this.Btn_Stop_Click);
             // 
             // MulForm
             // 

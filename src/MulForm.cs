@@ -73,12 +73,12 @@ namespace ZenlaLin
             {
                 Reusecommon.Reuse.modbusdelay();
                 // Priority is 2 only around the read and is set back to 3 afterwards.
-                Reusecommon.ModbusRWPriority = 2;
+                Reusecommon.Reuse.ModbusRWPriority = 2;
                 ushort[] data = new ushort[FinishAddr - BeginAddr + 1];
                 // One block read per slot, shifted by Multioff. With addresses 100..104 and a last
                 // UDINT, 6 registers are read from 100 + i * Multioff.
                 ModbusRW.modbusRWcs.ReadRegister(Link.rc, BeginAddr + i * ParameterForm.Multioff, FinishAddr - BeginAddr + 1, data);
-                Reusecommon.ModbusRWPriority = 3;
+                Reusecommon.Reuse.ModbusRWPriority = 3;
                 for (int k = 0; k < ParameterForm.MultiAddr.Count; k++)
                 {
                     // Each column is placed by matching its own address to an offset inside the
@@ -92,7 +92,7 @@ namespace ZenlaLin
                             {
                                 // Byte types keep only the low byte of the register.
                                 case "USINT": dataGridView1.Rows[i].Cells[k].Value = (ushort)(data[f] & 0x00FF); break;
-                                case "SINT": dataGridView1.Rows[i].Cells[k].Value = (short)(data[f] & 0x00FF); break;
+                                case "SINT": dataGridView1.Rows[i].Cells[k].Value = (sbyte)(data[f] & 0x00FF); break;
                                 case "UINT": dataGridView1.Rows[i].Cells[k].Value = (ushort)data[f]; break;
                                 case "INT": dataGridView1.Rows[i].Cells[k].Value = (short)data[f]; break;
                                 case "UDINT":
@@ -265,6 +265,11 @@ namespace ZenlaLin
         private void Btn_Start_Click(object sender, EventArgs e)
         {
             ModbusRW.modbusRWcs.WriteRegister(Link.rc, 1546, 1);
+        }
+
+        private void Btn_Stop_Click(object sender, EventArgs e)
+        {
+            ModbusRW.modbusRWcs.WriteRegister(Link.rc, 1546, 0);
         }
     }
 

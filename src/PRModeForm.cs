@@ -335,7 +335,7 @@ namespace ZenlaLin
                                 // 32-bit fields skip the write queue. One multiple-register write
                                 // carries both halves, so they arrive together. The priority is
                                 // set to 0 for the direct write and back to 3 after it.
-                                Reusecommon.ModbusRWPriority = 0;
+                                Reusecommon.Reuse.ModbusRWPriority = 0;
                                 temp = Convert.ToInt32(Point_data.Rows[1].Cells[1].Value);
                                 word = new short[2];
                                 // The value is split low word first to match the read layout:
@@ -356,7 +356,7 @@ namespace ZenlaLin
                                 {
                                      Point_pos[PrIndex] = (int)temp;
                                 }
-                                Reusecommon.ModbusRWPriority = 3;
+                                Reusecommon.Reuse.ModbusRWPriority = 3;
                             }
                             break;
                         case 2:
@@ -412,7 +412,7 @@ namespace ZenlaLin
                             break;
                         case 6:
                             {
-                                Reusecommon.ModbusRWPriority = 0;
+                                Reusecommon.Reuse.ModbusRWPriority = 0;
                                 temp = Convert.ToInt32(Point_data.Rows[6].Cells[1].Value);
                                 word = new short[2];
                                 word[0] = (short)(temp & 0xffff);
@@ -429,12 +429,12 @@ namespace ZenlaLin
                                 {
                                     Point_zonef[PrIndex] = (int)temp;
                                 }
-                                Reusecommon.ModbusRWPriority = 3;
+                                Reusecommon.Reuse.ModbusRWPriority = 3;
                             }
                             break;
                         case 7:
                             {
-                                Reusecommon.ModbusRWPriority = 0;
+                                Reusecommon.Reuse.ModbusRWPriority = 0;
                                 temp = Convert.ToInt32(Point_data.Rows[7].Cells[1].Value);
                                 word = new short[2];
                                 word[0] = (short)(temp & 0xffff);
@@ -451,12 +451,12 @@ namespace ZenlaLin
                                 {
                                     Point_zonen[PrIndex] = (int)temp;
                                 }
-                                Reusecommon.ModbusRWPriority = 3;
+                                Reusecommon.Reuse.ModbusRWPriority = 3;
                             }
                             break;
                         case 8:
                             {
-                                Reusecommon.ModbusRWPriority = 0;
+                                Reusecommon.Reuse.ModbusRWPriority = 0;
                                 temp = Convert.ToInt32(Point_data.Rows[8].Cells[1].Value);
                                 word = new short[2];
                                 word[0] = (short)(temp & 0xffff);
@@ -473,7 +473,7 @@ namespace ZenlaLin
                                 {
                                     Point_nigpos[PrIndex] = (uint)temp;
                                 }
-                                Reusecommon.ModbusRWPriority = 3;
+                                Reusecommon.Reuse.ModbusRWPriority = 3;
                             }
                             break;
                         case 9:

@@ -126,6 +126,7 @@ namespace ZenlaLin
             NumBase = 10;//10
             if (ModbusRW.sp.IsOpen)
             {
+                ZenlaLin.readbtnisopen = true;
                 ReadAllRegister();
             }
         }
@@ -150,6 +151,7 @@ namespace ZenlaLin
             NumBase = 16;//16
             if (ModbusRW.sp.IsOpen)
             {
+                ZenlaLin.readbtnisopen = true;
                 ReadAllRegister();
             }
         }
@@ -1366,7 +1368,7 @@ namespace ZenlaLin
                 // priority change. The priority goes back to 3 after the call, whatever the call
                 // returned.
                 Reusecommon.Reuse.modbusdelay();
-                Reusecommon.ModbusRWPriority = 2;
+                Reusecommon.Reuse.ModbusRWPriority = 2;
                 string group = Xmldata.Rows[xmlrow].Cells[4].Value.ToString();                
                 // The data type of the highest-address row (xmlrow) sets how far past the highest
                 // address the block read goes. A UDINT or DINT at the end needs one more word and
@@ -1397,7 +1399,7 @@ namespace ZenlaLin
                         readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, so, readushort);
                         break;
                 }
-                Reusecommon.ModbusRWPriority = 3;
+                Reusecommon.Reuse.ModbusRWPriority = 3;
                 // The block read succeeded. Each row of the group finds its first word at offset
                 // (its address - startmodbus) in the buffer. Multi-word values continue in the
                 // following words, low word first.
@@ -1526,9 +1528,9 @@ namespace ZenlaLin
                                             switch (NumBase)
                                             {
                                                 case 10:
-                                                    // The low byte is masked before the Int16 cast, so
-                                                    // the shown value is 0..255; 0xFF shows 255.
-                                                    Xmldata.Rows[tp].Cells[2].Value = (Int16)(readushort[j] & 0xff);
+                                                    // The low byte is read as a signed byte, so the
+                                                    // shown value is -128..127; 0xFF shows -1.
+                                                    Xmldata.Rows[tp].Cells[2].Value = (sbyte)(readushort[j] & 0xff);
                                                     break;
                                                 case 16:
                                                     Xmldata.Rows[tp].Cells[2].Value = ((Int16)((readushort[j]) & 0xff)).ToString("X"); ;
@@ -1563,9 +1565,9 @@ namespace ZenlaLin
                         if (ZenlaLin.readbtnisopen)
                         {
                             Reusecommon.Reuse.modbusdelay();
-                            Reusecommon.ModbusRWPriority = 1;
+                            Reusecommon.Reuse.ModbusRWPriority = 1;
                             ReadxmlRrgister(groupxmlrowindex[k]);
-                            Reusecommon.ModbusRWPriority = 3;
+                            Reusecommon.Reuse.ModbusRWPriority = 3;
                         }
                     }
                 }
@@ -1656,7 +1658,7 @@ namespace ZenlaLin
                                 switch (NumBase)
                                 {
                                     case 10:
-                                        Xmldata.Rows[rowindex].Cells[2].Value = (Int16)(readushortsim[0] & 0xff);
+                                        Xmldata.Rows[rowindex].Cells[2].Value = (sbyte)(readushortsim[0] & 0xff);
                                         break;
                                     case 16:
                                         Xmldata.Rows[rowindex].Cells[2].Value = ((Int16)((readushortsim[0]) & 0xff)).ToString("X"); ;
@@ -1937,7 +1939,7 @@ namespace ZenlaLin
                             {
                                 string[] values = Xmldata.Rows[e.RowIndex].Cells[2].Value.ToString().Split(new char[] { '-' });
                                 Reusecommon.Reuse.modbusdelay();
-                                Reusecommon.ModbusRWPriority = 2;
+                                Reusecommon.Reuse.ModbusRWPriority = 2;
                                 // The option's numeric prefix is written as a 16-bit value:
                                 // "3-Torque" writes 3.
                                 int reu = ModbusRW.modbusRWcs.WriteRegister(Link.rc, modbus_address, Convert.ToInt16(values[0]));
@@ -1955,7 +1957,7 @@ namespace ZenlaLin
                                         break;
                                     }
                                 }
-                                Reusecommon.ModbusRWPriority = 3;
+                                Reusecommon.Reuse.ModbusRWPriority = 3;
                             }
                             else
                             {
@@ -1991,7 +1993,7 @@ namespace ZenlaLin
                                 if (decvalue <= maxint && decvalue >= minint)
                                 {
                                     Reusecommon.Reuse.modbusdelay();
-                                    Reusecommon.ModbusRWPriority = 2;
+                                    Reusecommon.Reuse.ModbusRWPriority = 2;
 
                                     switch (Xmldata.Rows[e.RowIndex].Cells[4].Value.ToString())
                                     {
@@ -2150,7 +2152,7 @@ namespace ZenlaLin
                     }
                     // Priority and the flag are reset here on every path that passed the port
                     // check.
-                    Reusecommon.ModbusRWPriority = 3;
+                    Reusecommon.Reuse.ModbusRWPriority = 3;
                     Readxmldata = false;
                 }
                 else

@@ -31,11 +31,11 @@ namespace ZenlaLin
             if(ModbusRW.sp.IsOpen)
             {
                 Reuse.modbusdelay();
-                Reusecommon.ModbusRWPriority = 0;
+                Reusecommon.Reuse.ModbusRWPriority = 0;
                 prmodeform.ReadRegister();
                 runSettingForm.ReadRegister();
                 iOSettingForm.ReadRegister();
-                Reusecommon.ModbusRWPriority = 3;
+                Reusecommon.Reuse.ModbusRWPriority = 3;
             }
         }
 
@@ -228,7 +228,7 @@ namespace ZenlaLin
                 if (ModbusRW.sp.IsOpen)
                 {
                     Reuse.modbusdelay();
-                    Reusecommon.ModbusRWPriority = 0;
+                    Reusecommon.Reuse.ModbusRWPriority = 0;
                     prmodeform.ReadRegister();
                     runSettingForm.ReadRegister();
                     iOSettingForm.ReadRegister();
@@ -242,7 +242,7 @@ namespace ZenlaLin
                             break;
                     }
 
-                    Reusecommon.ModbusRWPriority = 3;
+                    Reusecommon.Reuse.ModbusRWPriority = 3;
                     ShowData();
                 }
             }
@@ -348,7 +348,7 @@ namespace ZenlaLin
                         // Priority is held at 0 only around each bus transfer and is set back to 3
                         // after it, whether or not the write succeeded.
                         Reuse.modbusdelay();
-                        Reusecommon.ModbusRWPriority = 0;
+                        Reusecommon.Reuse.ModbusRWPriority = 0;
                         int k = 0;
                         // Block j holds points j*6 to j*6+5 in 96 registers starting at 2400 +
                         // j*100. For example, point 20 is j=3, i=2, so its fields start at 2732
@@ -363,7 +363,7 @@ namespace ZenlaLin
                             k++;
                             if (k > 5) { break; }
                         }
-                        Reusecommon.ModbusRWPriority = 3;
+                        Reusecommon.Reuse.ModbusRWPriority = 3;
                     }
                     // Points 60 to 62 do not fill a six-point block, so they go in a separate
                     // 48-register write at 3400. The same buffer is reused, and only its first 48
@@ -388,7 +388,7 @@ namespace ZenlaLin
                         value[15 + i * 16] = (short)(prmodeform.Point_Timing[60 + i]);
                     }
                     Reuse.modbusdelay();
-                    Reusecommon.ModbusRWPriority = 0;
+                    Reusecommon.Reuse.ModbusRWPriority = 0;
                     int m = 0;
                     int rt1 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, 3400, 48, value);
                     while (rt1 != 0)
@@ -398,13 +398,13 @@ namespace ZenlaLin
                         m++;
                         if (m > 5) { break; }
                     }
-                    Reusecommon.ModbusRWPriority = 3;
+                    Reusecommon.Reuse.ModbusRWPriority = 3;
                     pri = 11;
                     short[] runvalue = new short[100];
                     int n = 0;
                     // n counts registers, not rows. A UINT takes one register and a DINT takes
                     // two, low word first. So UINT, DINT, UINT fill registers 0, 1–2 and 3. The
-                    // write below always sends 22 registers, whatever n ends at.
+                    // write below always sends 23 registers, whatever n ends at.
                     for (int j = 0; j < runSettingForm.dataGridView1.Rows.Count - 1; j++)
                     {
                         switch (runSettingForm.datatype[j])
@@ -421,17 +421,17 @@ namespace ZenlaLin
                         }
                     }
                     Reuse.modbusdelay();
-                    Reusecommon.ModbusRWPriority = 0;
+                    Reusecommon.Reuse.ModbusRWPriority = 0;
                     int h = 0;
-                    int rt2 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, 1700, 22, runvalue);
+                    int rt2 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, 1700, 23, runvalue);
                     while (rt2 != 0)
                     {
                         Thread.Sleep(10);
-                        rt2 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, 1700, 22, runvalue);
+                        rt2 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, 1700, 23, runvalue);
                         h++;
                         if (h > 5) { break; }
                     }
-                    Reusecommon.ModbusRWPriority = 3;
+                    Reusecommon.Reuse.ModbusRWPriority = 3;
                     // I/O values are not written directly. They are handed to
                     // Reuse.AddModbusWrite, each with its own address from iOSettingForm.addr. A
                     // value that is not a UInt16 number throws here, and pri then never reaches

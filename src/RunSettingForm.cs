@@ -161,14 +161,14 @@ namespace ZenlaLin
 		public void ReadRegister()
 		{
 			ushort[] data = new ushort[100];
-			int ret = ModbusRW.modbusRWcs.ReadRegister(Link.rc, 1700, 22, data);
+			int ret = ModbusRW.modbusRWcs.ReadRegister(Link.rc, 1700, 23, data);
 			int i = 0;
 			// Retries up to 7 more times with a 10 ms pause before each, so at most 8 reads. It
 			// stops early on the first zero return.
 			while (ret != 0)
 			{
 				System.Threading.Thread.Sleep(10);
-				ret = ModbusRW.modbusRWcs.ReadRegister(Link.rc, 1700, 22, data);
+				ret = ModbusRW.modbusRWcs.ReadRegister(Link.rc, 1700, 23, data);
 				if (i > 5)
 				{
 					break;
@@ -213,9 +213,9 @@ namespace ZenlaLin
 		{
             try
             {
-                // If the port is closed or ischangevalue is false, the edit stays only in the grid
+                // If the port is closed or ischangevalue is true, the edit stays only in the grid
                 // and value is not updated.
-                if (ModbusRW.sp.IsOpen && ischangevalue)
+                if (ModbusRW.sp.IsOpen && !ischangevalue)
                 {
                     if (e.ColumnIndex == 1)
                     {
