@@ -38,16 +38,25 @@ namespace ZenlaLin
 			dataGridView1.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
 			dataGridView1.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
 			dataGridView1.Rows.Clear();
-			dataGridView1.Rows.Add(15);
+			// The rows are built cell by cell before they join the grid, so rows 0 to 9 get their
+			// combo cell without replacing a cell of a row already in the grid.
 			for (int i = 0; i < 15; i++)
 			{
-				dataGridView1.Rows[i].MinimumHeight = 32;
-			}
-			for (int i = 0; i < 10; i++)
-			{
-				DataGridViewComboBoxCell cb = new DataGridViewComboBoxCell();
-				cb.Items.AddRange(inputfunction);
-				dataGridView1.Rows[i].Cells[1] = cb;
+				DataGridViewRow row = new DataGridViewRow();
+				row.Cells.Add(new DataGridViewTextBoxCell());
+				if (i < 10)
+				{
+					DataGridViewComboBoxCell cb = new DataGridViewComboBoxCell();
+					cb.Items.AddRange(inputfunction);
+					row.Cells.Add(cb);
+				}
+				else
+				{
+					row.Cells.Add(new DataGridViewTextBoxCell());
+				}
+				row.Cells.Add(new DataGridViewTextBoxCell());
+				row.MinimumHeight = 32;
+				dataGridView1.Rows.Add(row);
 			}
 		}
 		/// <summary>
