@@ -104,7 +104,10 @@ namespace ZenlaLin
                     scc.Items.Add("6-INC_P");
                     scc.Items.Add("7-ABS_D");
                     scc.Items.Add("8-INC_D");
+                    // Mono inserts a cell set through the indexer instead of replacing the old one; the
+                    // displaced cell is dropped so the row keeps one cell per column.
                     Point_data.Rows[0].Cells[1] = scc;
+                    if (Point_data.Rows[0].Cells.Count > Point_data.ColumnCount) Point_data.Rows[0].Cells.RemoveAt(2);
                     Point_data.Rows[0].Cells[1].Value = scc.Items[0].ToString();
                     Btn_Teach.Text = "示教";
                     groupBox1.Text = "运行点";
@@ -161,6 +164,7 @@ namespace ZenlaLin
                     ssc.Items.Add("7-ABS_D");
                     ssc.Items.Add("8-INC_D");
                     Point_data.Rows[0].Cells[1] = ssc;
+                    if (Point_data.Rows[0].Cells.Count > Point_data.ColumnCount) Point_data.Rows[0].Cells.RemoveAt(2);
                     Point_data.Rows[0].Cells[1].Value = ssc.Items[0].ToString();
                     Btn_Teach.Text = "Teach";
                     groupBox1.Text = "Run Point";

@@ -805,7 +805,10 @@ namespace ZenlaLin
                                 }
                                 break;
                         }
+                        // Mono inserts a cell set through the indexer instead of replacing the old one; the
+                        // displaced cell is dropped so the row keeps one cell per column.
                         Xmldata.Rows[rowindexxml].Cells[2] = dc;
+                        if (Xmldata.Rows[rowindexxml].Cells.Count > Xmldata.ColumnCount) Xmldata.Rows[rowindexxml].Cells.RemoveAt(3);
                         // An empty option set leaves dc without items, and this index throws,
                         // which ends the load in ParameterForm_Load's catch.
                         Xmldata.Rows[rowindexxml].Cells[2].Value = dc.Items[selectedIndex].ToString();
@@ -1819,6 +1822,7 @@ namespace ZenlaLin
 
                                 }
                                 Xmldata.Rows[i].Cells[2] = dc;
+                                if (Xmldata.Rows[i].Cells.Count > Xmldata.ColumnCount) Xmldata.Rows[i].Cells.RemoveAt(3);
                                 Xmldata.Rows[i].Cells[2].Value = dc.Items[selectedIndex].ToString();
                                 cellnumber++;
                             }
@@ -1883,6 +1887,7 @@ namespace ZenlaLin
                                     }
                                 }
                                 Xmldata.Rows[i].Cells[2] = dc;
+                                if (Xmldata.Rows[i].Cells.Count > Xmldata.ColumnCount) Xmldata.Rows[i].Cells.RemoveAt(3);
                                 Xmldata.Rows[i].Cells[2].Value = dc.Items[selectedIndex].ToString();
                                 cellnumbe++;
                             }
