@@ -122,9 +122,9 @@ public class MulFormTests
             grid.Rows[2].Cells[2].Value = "-5";
             Assert.Equal(new ushort[] { 0xFFFB, 0xFFFF }, bench.Drive.Registers.Skip(232).Take(2));
 
-            Private.Click(multi, "Btn_Start_Click");
+            Private.Get<Button>(multi, "Btn_Start").PerformClick();
             Assert.Equal(1, bench.Drive.Registers[1546]);
-            Private.Click(multi, "Btn_Stop_Click");
+            Private.Get<Button>(multi, "Btn_Stop").PerformClick();
             Assert.Equal(0, bench.Drive.Registers[1546]);
         }
     }
