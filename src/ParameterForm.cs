@@ -16,7 +16,7 @@ namespace ZenlaLin
         /// <summary>
         /// Display base for column 2, 10 or 16; reads format with it and edits parse with it.
         /// </summary>
-        public static int NumBase;
+        public static int NumBase = 10;
         public static int Multinum;
         public static int Multioff;
 

@@ -60,7 +60,6 @@ public sealed class Bench : IDisposable
         global::ZenlaLin.ZenlaLin.MULisopen = false;
         PointSettingsForm.PointSettingsIsopen = false;
         LoadandSendprogressForm.formisopen = false;
-        ParameterForm.NumBase = 10;
         Reusecommon.Reuse.ModbusRWPriority = 3;
         Reusecommon.Reuse.modbusdelay();
         Array.Clear(Drive.Registers, 0, Drive.Registers.Length);

@@ -143,10 +143,18 @@ public class ParameterFormTests
 
             // Hexadecimal from the context menu, with the whole tree selected, reads again.
             ToolStripItem hex = window.Grid.ContextMenuStrip.Items[1];
-            Private.Call(window.Parameters, "Menu_Item2_Click", hex, EventArgs.Empty);
-            Assert.Equal("FFEC", window.Value("P01.01"));
-            Assert.Equal("FF", window.Value("P02.10"));
-            Assert.Equal("FFFFFFFE", window.Value("P01.04"));
+            try
+            {
+                Private.Call(window.Parameters, "Menu_Item2_Click", hex, EventArgs.Empty);
+                Assert.Equal("FFEC", window.Value("P01.01"));
+                Assert.Equal("FF", window.Value("P02.10"));
+                Assert.Equal("FFFFFFFE", window.Value("P01.04"));
+            }
+            finally
+            {
+                Private.Call(window.Parameters, "Menu_Item1_Click", window.Grid.ContextMenuStrip.Items[0], EventArgs.Empty);
+            }
+            Assert.Equal((short)-20, window.Value("P01.01"));
         }
     }
 
@@ -226,8 +234,15 @@ public class ParameterFormTests
             Assert.Equal(14, lines.Length);
 
             ParameterForm.NumBase = 16;
-            Private.Click(window.Main, "TSBtn_Save_Click");
-            Assert.True(bench.Said("请切换为10进制的数据保存"));
+            try
+            {
+                Private.Click(window.Main, "TSBtn_Save_Click");
+                Assert.True(bench.Said("请切换为10进制的数据保存"));
+            }
+            finally
+            {
+                ParameterForm.NumBase = 10;
+            }
         }
     }
 
