@@ -242,9 +242,7 @@ public class ReuseTests
         System.Threading.Thread.Sleep(300);
         Assert.Equal(0, bench.Drive.Registers[1600]);
         Reusecommon.Reuse.ModbusRWPriority = 3;
-        // modbusdelay lets a foreground transfer wait for the queue.
-        Reusecommon.Reuse.modbusdelay();
-        Assert.Equal(9, bench.Drive.Registers[1600]);
+        Assert.True(Bench.Until(() => bench.Drive.Registers[1600] == 9));
     }
 
     [Fact]
