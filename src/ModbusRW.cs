@@ -568,7 +568,7 @@ namespace ZenlaLin
                         }
                         else if (sockClient != null && sockClient.Connected)
                         {
-                            ReadFiles(rc, RegisterAddr, readCount, desk);
+                            return ReadFiles(rc, RegisterAddr, readCount, desk);
                         }
                     
                 }
@@ -688,7 +688,7 @@ namespace ZenlaLin
                     }
                     else if (sockClient != null && sockClient.Connected)
                     {
-                        WriteFiles(rc, RegisterAddr, (short)value);
+                        return WriteFiles(rc, RegisterAddr, (short)value);
                     }
                 }
                 catch (TimeoutException ex)
@@ -776,6 +776,7 @@ namespace ZenlaLin
                         catch (Exception)
                         {
                             this.MbError(ERROR_SENDFAIL);
+                            mb_status = (int)MB_STATUS.MB_FREE;
                             return UNKOWNERROR;
                         }
 
@@ -810,6 +811,7 @@ namespace ZenlaLin
                                 if ((byte)(masterR & 0xff) != ts2[6] || (byte)((masterR >> 8) & 0xff) != ts2[7])
                                 {
                                     this.MbError(ERROR_CRCERROR);
+                                    mb_status = (int)MB_STATUS.MB_FREE;
                                     return UNKOWNERROR;
                                 }
                                 if (ts2[1] != ts[1])
@@ -821,6 +823,7 @@ namespace ZenlaLin
                             else
                             {
                                 this.MbError(ERROR_INVAILDEVICE);
+                                mb_status = (int)MB_STATUS.MB_FREE;
                                 return UNKOWNERROR;
                             }
                         }
@@ -832,7 +835,7 @@ namespace ZenlaLin
                     }
                     else if (sockClient != null && sockClient.Connected)
                     {
-                        WriteMultipleFiles(rc, RegisterAddr, writeCount, data);
+                        return WriteMultipleFiles(rc, RegisterAddr, writeCount, data);
                     }
                 }
                 catch (TimeoutException ex)
@@ -907,7 +910,7 @@ namespace ZenlaLin
                         ts[2] = System.Convert.ToByte(0x00);
                         // Only the low byte of RegisterAddr is sent; the high address byte is
                         // always 0.
-                        ts[3] = System.Convert.ToByte(RegisterAddr);
+                        ts[3] = System.Convert.ToByte(RegisterAddr & 0xff);
                         ts[4] = System.Convert.ToByte(0);
                         // 0x0080 requests 128 data bytes, which matches the 128 bytes copied out
                         // below.

@@ -52,6 +52,44 @@ public class ModbusRWTests
     }
 
     [Fact]
+    public void TcpFailuresComeBackNonZero()
+    {
+        // Here the test plays a drive on Modbus TCP that answers every request with an exception
+        // reply (illegal data address).
+        System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        Thread fake = new Thread(() =>
+        {
+            using (System.Net.Sockets.Socket client = listener.AcceptSocket())
+            {
+                byte[] request = new byte[260];
+                int got;
+                while ((got = client.Receive(request)) > 0)
+                {
+                    client.Send(new byte[] { request[0], request[1], 0, 0, 0, 3, request[6], (byte)(request[7] | 0x80), 2 });
+                }
+            }
+        });
+        fake.IsBackground = true;
+        fake.Start();
+        bench.Disconnect();
+        ModbusRW.sockClient = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+        try
+        {
+            ModbusRW.sockClient.Connect(System.Net.IPAddress.Loopback, ((System.Net.IPEndPoint)listener.LocalEndpoint).Port);
+            Assert.NotEqual(0, ModbusRW.modbusRWcs.ReadRegister(1, 100, 1, new ushort[1]));
+            Assert.NotEqual(0, ModbusRW.modbusRWcs.WriteRegister(1, 100, 5));
+            Assert.NotEqual(0, ModbusRW.modbusRWcs.WriteMultipleRegister(1, 100, 2, new short[] { 1, 2 }));
+        }
+        finally
+        {
+            ModbusRW.sockClient.Close();
+            ModbusRW.sockClient = null;
+            listener.Stop();
+        }
+    }
+
+    [Fact]
     public void ScopeReplyWithABadChecksumIsRefused()
     {
         // Here the test plays the drive on a cable of its own and sends a 137-byte reply whose
