@@ -124,8 +124,13 @@ namespace ZenlaLin
         {
             if(!readchangedata)
             {
-                // Text that is not a number makes Convert.ToInt64 throw here.
-                Int64 data= Convert.ToInt64(dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
+                // Text that is not a number is not written, and the failure is reported.
+                Int64 data;
+                if (!Int64.TryParse(Convert.ToString(dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value), out data))
+                {
+                    Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
+                    return;
+                }
                 string[] addr = ParameterForm.MultiAddr[e.ColumnIndex].Split(new char[] { '.' });
                 int haddr = Convert.ToInt32(addr[0].Replace('P', '0') + addr[1]);
                 // The same slot offset as in Read, so a row always maps to the slot it was read
@@ -138,13 +143,14 @@ namespace ZenlaLin
                         int data1 = (int)(data & 0x00FF);
                         int ret = ModbusRW.modbusRWcs.WriteRegister(Link.rc, haddr, data1);
                         int num = 0;
-                        // At most four retries, 10 ms apart, before the failure message.
+                        // At most four retries, 10 ms apart; the failure message comes only if the
+                        // last one fails too.
                         while (ret != 0)
                         {
                             Thread.Sleep(10);
                             ret = ModbusRW.modbusRWcs.WriteRegister(Link.rc, haddr, data1);
                             num++;
-                            if (num > 3)
+                            if (num > 3 && ret != 0)
                             {
                                 Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                 return;
@@ -160,7 +166,7 @@ namespace ZenlaLin
                             Thread.Sleep(10);
                             ret1 = ModbusRW.modbusRWcs.WriteRegister(Link.rc, haddr, data2);
                             num1++;
-                            if (num1 > 3)
+                            if (num1 > 3 && ret1 != 0)
                             {
                                 Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                 return;
@@ -176,7 +182,7 @@ namespace ZenlaLin
                             Thread.Sleep(10);
                             ret2 = ModbusRW.modbusRWcs.WriteRegister(Link.rc, haddr, data3);
                             num2++;
-                            if (num2 > 3)
+                            if (num2 > 3 && ret2 != 0)
                             {
                                 Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                 return;
@@ -192,7 +198,7 @@ namespace ZenlaLin
                             Thread.Sleep(10);
                             ret3 = ModbusRW.modbusRWcs.WriteRegister(Link.rc, haddr, data4);
                             num3++;
-                            if (num3 > 3)
+                            if (num3 > 3 && ret3 != 0)
                             {
                                 Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                 return;
@@ -212,7 +218,7 @@ namespace ZenlaLin
                             Thread.Sleep(10);
                             ret4 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, haddr, 2, data5);
                             num4++;
-                            if (num4 > 3)
+                            if (num4 > 3 && ret4 != 0)
                             {
                                 Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                 return;
@@ -230,7 +236,7 @@ namespace ZenlaLin
                             Thread.Sleep(10);
                             ret5 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, haddr, 2, data6);
                             num5++;
-                            if (num5 > 3)
+                            if (num5 > 3 && ret5 != 0)
                             {
                                 Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                 return;
@@ -251,7 +257,7 @@ namespace ZenlaLin
                             Thread.Sleep(10);
                             ret6 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, haddr, 4, data7);
                             num6++;
-                            if (num6 > 3)
+                            if (num6 > 3 && ret6 != 0)
                             {
                                 Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                 return;

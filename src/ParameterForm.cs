@@ -1114,13 +1114,13 @@ namespace ZenlaLin
                         fs.Close();
                         Reusecommon.Reuse.Reportext("参数保存成功!", "Writing has been completed!");
                     }
-                    catch (System.IO.IOException sb)
+                    catch (Exception sb)
                     {
                         sw.Flush();
                         //关闭流
                         sw.Close();
                         fs.Close();
-                        Console.WriteLine(sb.ToString());
+                        MessageBox.Show(sb.Message);
                     }
                 }
             }
@@ -1205,8 +1205,8 @@ namespace ZenlaLin
                             if (ZenlaLin.readbtnisopen)
                             {
                                 // Progress per group: with 5 groups, i = 0..4 gives 0, 25, 50, 75,
-                                // 100.
-                                LoadandSendprogressForm.percent = (i) * 100 / (treeView1.Nodes[0].Nodes.Count - 1);
+                                // 100; a single group gives 0.
+                                LoadandSendprogressForm.percent = (i) * 100 / Math.Max(1, treeView1.Nodes[0].Nodes.Count - 1);
                                 // groupxmlrowindex is a field shared with ReadgroupRrgister, which
                                 // walks it to place the values read. It must hold exactly this
                                 // group's rows when that call starts.
@@ -1256,7 +1256,7 @@ namespace ZenlaLin
                             {
                                 if (ZenlaLin.readbtnisopen)
                                 {                                    
-                                    LoadandSendprogressForm.percent = (i) * 100 / (treeView1.Nodes[0].Nodes.Count - 1);
+                                    LoadandSendprogressForm.percent = (i) * 100 / Math.Max(1, treeView1.Nodes[0].Nodes.Count - 1);
                                     groupxmlrowindex.Clear();
                                     string[] t = treeView1.Nodes[0].Nodes[i].Text.Split(new char[0]);
                                     int minreadnum = 100000;
@@ -1583,8 +1583,8 @@ namespace ZenlaLin
         /// <summary>
         /// Reads readcout words. A failure is retried every 10 ms, at most three more times, four
         /// tries in all, and fewer if readbtnisopen is cleared. After the last failed try the
-        /// address is appended to errortext as "addr、". The buffer is returned in every case; the
-        /// return value carries no success flag.
+        /// address is appended to errortext as "addr、". A read that never succeeds returns null, so
+        /// the caller's use of it throws into its catch and the cell keeps its value.
         /// </summary>
         private ushort[] ReadModbusMode(int modbusaddr, int readcout, int rowindex)
         {
@@ -1609,7 +1609,7 @@ namespace ZenlaLin
                     tp++;
                 }
             }
-            return re;
+            return reu == 0 ? re : null;
         }
         private void ReadxmlRrgister(int rowindex)
         {
@@ -1763,6 +1763,7 @@ namespace ZenlaLin
                 Readxmldata = true;
                 P13Addr.Clear();
                 P13Name.Clear();
+                P13type.Clear();
                 switch (languageselect)
                 {
                     case 0:
@@ -1935,7 +1936,7 @@ namespace ZenlaLin
                     {
                         // A cell holding "-" is treated like a read-only one: nothing is written
                         // and the old text is put back.
-                        if (Xmldata.Rows[e.RowIndex].Cells[2].Value.ToString() != "-")
+                        if (Convert.ToString(Xmldata.Rows[e.RowIndex].Cells[2].Value) != "-")
                         {
                             string[] sn = Xmldata.Rows[e.RowIndex].Cells[0].Value.ToString().Split(new char[] { '.' });
                             int modbus_address = Convert.ToInt32(sn[0].Replace('P', '0') + sn[1]);
@@ -1950,13 +1951,14 @@ namespace ZenlaLin
                                 int reu = ModbusRW.modbusRWcs.WriteRegister(Link.rc, modbus_address, Convert.ToInt16(values[0]));
                                 int re = 0;
                                 // Up to four retries 10 ms apart, five attempts in all, then a
-                                // failure message. The cell keeps the new text either way.
+                                // failure message if the last one failed too. The cell keeps the
+                                // new text either way.
                                 while (reu != 0)
                                 {
                                     System.Threading.Thread.Sleep(10);
                                     reu = ModbusRW.modbusRWcs.WriteRegister(Link.rc, modbus_address, Convert.ToInt16(values[0]));
                                     re++;
-                                    if (re > 3)
+                                    if (re > 3 && reu != 0)
                                     {
                                         Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                         break;
@@ -1967,17 +1969,26 @@ namespace ZenlaLin
                             else
                             {
                                 long decvalue = 0;
+                                bool isnumber = true;
                                 // The text is parsed in the current display base. In hex mode it
                                 // is read as unsigned: "FFFF" gives 65535, not -1, and that number
-                                // is what the limits below see.
-                                switch (NumBase)
+                                // is what the limits below see. Text that is not a number, or an
+                                // empty cell, is refused like a value out of the limits.
+                                try
                                 {
-                                    case 10:
-                                        decvalue = Convert.ToInt64(Xmldata.Rows[e.RowIndex].Cells[2].Value.ToString(), 10);
-                                        break;
-                                    case 16:
-                                        decvalue = Convert.ToInt64(Xmldata.Rows[e.RowIndex].Cells[2].Value.ToString(), 16);
-                                        break;
+                                    switch (NumBase)
+                                    {
+                                        case 10:
+                                            decvalue = Convert.ToInt64(Xmldata.Rows[e.RowIndex].Cells[2].Value.ToString(), 10);
+                                            break;
+                                        case 16:
+                                            decvalue = Convert.ToInt64(Xmldata.Rows[e.RowIndex].Cells[2].Value.ToString(), 16);
+                                            break;
+                                    }
+                                }
+                                catch (Exception)
+                                {
+                                    isnumber = false;
                                 }
                                 //get minint maxint
                                 long minint, maxint;
@@ -1995,7 +2006,7 @@ namespace ZenlaLin
                                 }
                                 // Input out of the row's limits is put back to the text from
                                 // before the edit, and nothing is sent.
-                                if (decvalue <= maxint && decvalue >= minint)
+                                if (isnumber && decvalue <= maxint && decvalue >= minint)
                                 {
                                     Reusecommon.Reuse.modbusdelay();
                                     Reusecommon.Reuse.ModbusRWPriority = 2;
@@ -2012,7 +2023,7 @@ namespace ZenlaLin
                                                 System.Threading.Thread.Sleep(10);
                                                 reu = ModbusRW.modbusRWcs.WriteRegister(Link.rc, modbus_address, (int)(decvalue & 0xff));
                                                 re++;
-                                                if (re > 3)
+                                                if (re > 3 && reu != 0)
                                                 {
                                                     Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                                     break;
@@ -2027,7 +2038,7 @@ namespace ZenlaLin
                                                 System.Threading.Thread.Sleep(10);
                                                 reu2 = ModbusRW.modbusRWcs.WriteRegister(Link.rc, modbus_address, (int)(decvalue & 0xff));
                                                 re2++;
-                                                if (re2 > 3)
+                                                if (re2 > 3 && reu2 != 0)
                                                 {
                                                     Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                                     break;
@@ -2044,7 +2055,7 @@ namespace ZenlaLin
                                                 System.Threading.Thread.Sleep(10);
                                                 reu3 = ModbusRW.modbusRWcs.WriteRegister(Link.rc, modbus_address, (int)(decvalue & 0xffff));
                                                 re3++;
-                                                if (re3 > 3)
+                                                if (re3 > 3 && reu3 != 0)
                                                 {
                                                     Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                                     break;
@@ -2059,7 +2070,7 @@ namespace ZenlaLin
                                                 System.Threading.Thread.Sleep(10);
                                                 reu4 = ModbusRW.modbusRWcs.WriteRegister(Link.rc, modbus_address, (int)(decvalue & 0xffff));
                                                 re4++;
-                                                if (re4 > 3)
+                                                if (re4 > 3 && reu4 != 0)
                                                 {
                                                     Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                                     break;
@@ -2081,7 +2092,7 @@ namespace ZenlaLin
                                                 System.Threading.Thread.Sleep(10);
                                                 re5 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, modbus_address, 2, dinum1);
                                                 re6++;
-                                                if (re6 > 3)
+                                                if (re6 > 3 && re5 != 0)
                                                 {
                                                     Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                                     break;
@@ -2100,7 +2111,7 @@ namespace ZenlaLin
                                                 System.Threading.Thread.Sleep(10);
                                                 re7 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, modbus_address, 2, dinum);
                                                 re8++;
-                                                if (re8 > 3)
+                                                if (re8 > 3 && re7 != 0)
                                                 {
                                                     Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                                     break;
@@ -2122,7 +2133,7 @@ namespace ZenlaLin
                                                 System.Threading.Thread.Sleep(10);
                                                 reu9 = ModbusRW.modbusRWcs.WriteMultipleRegister(Link.rc, modbus_address, 4, rint64);
                                                 re9++;
-                                                if (re9 > 3)
+                                                if (re9 > 3 && reu9 != 0)
                                                 {
                                                     Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
                                                     break;
@@ -2173,13 +2184,13 @@ namespace ZenlaLin
         /// <summary>
         /// On the first showing after a load, with the port open, this opens the progress form once
         /// and reads every register on a new thread. readbtnisopen is set first so the read loop
-        /// runs.
+        /// runs, and while it is set no second read starts.
         /// </summary>
         private void ParameterForm_VisibleChanged(object sender, EventArgs e)
         {
             if (this.Visible == true)
             {
-                if (readisfirst)
+                if (readisfirst && !ZenlaLin.readbtnisopen)
                 {
                     if (ModbusRW.sp.IsOpen)
                     {

@@ -119,6 +119,10 @@ public class MulFormTests
             }
             grid.Rows[1].Cells[0].Value = "9";
             Assert.Equal(9, bench.Drive.Registers[220]);
+            // Text that is not a number is reported and not written.
+            grid.Rows[1].Cells[0].Value = "abc";
+            Assert.True(bench.Said("写入失败!"));
+            Assert.Equal(9, bench.Drive.Registers[220]);
             grid.Rows[2].Cells[2].Value = "-5";
             Assert.Equal(new ushort[] { 0xFFFB, 0xFFFF }, bench.Drive.Registers.Skip(232).Take(2));
 

@@ -189,6 +189,14 @@ public class ParameterFormTests
             Assert.True(bench.Said("所改参数超限!"));
             window.Edit("P01.01", "-1001");
             Assert.Equal("0", window.Value("P01.01"));
+            // Text that is not a number, and an emptied cell, are put back too, and later edits
+            // still go through.
+            window.Edit("P02.11", "abc");
+            Assert.Equal("0", window.Value("P02.11"));
+            window.Edit("P02.11", null);
+            Assert.Equal("0", window.Value("P02.11"));
+            window.Edit("P02.11", "12");
+            Assert.Equal(12, bench.Drive.Registers[211]);
             // P00.00 is read-only.
             window.Edit("P00.00", "5");
             Assert.Equal("0", window.Value("P00.00"));
@@ -200,6 +208,41 @@ public class ParameterFormTests
             window.Edit("P02.10", "9");
             Assert.Equal("0", window.Value("P02.10"));
             Assert.True(bench.Said("串口断开连接!"));
+        }
+    }
+
+    [Fact]
+    public void ADescriptionWithOneGroupIsReadWhole()
+    {
+        bench.Drive.Registers[210] = 77;
+        using (Window window = new Window(bench))
+        {
+            string path = Path.Combine(bench.Dir, "onegroup.xml");
+            File.WriteAllText(path, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(FirstLoadForm.xmlpath), @"<Object>\s*<Group>P0[01]</Group>.*?</Object>", "", System.Text.RegularExpressions.RegexOptions.Singleline));
+            window.Parameters.Readxml(path);
+            Assert.Single(window.Tree.Nodes[0].Nodes.Cast<TreeNode>());
+            window.Read();
+            Assert.Equal((ushort)77, window.Value("P02.10"));
+        }
+    }
+
+    [Fact]
+    public void ShowingTheTableAgainDuringTheFirstReadStartsNoSecondRead()
+    {
+        Link.rc = 2;
+        LoadandSendprogressForm.errortext = null;
+        using (Window window = new Window(bench))
+        {
+            window.Parameters.Hide();
+            window.Parameters.Show();
+            Assert.True(Bench.Until(() => (LoadandSendprogressForm.errortext ?? "").Contains("0、"), 20000));
+            window.Parameters.Hide();
+            window.Parameters.Show();
+            // A second read would start its list of failed addresses afresh.
+            Bench.Until(() => false, 500);
+            Assert.StartsWith("读取错误的寄存器：0、", LoadandSendprogressForm.errortext);
+            Application.OpenForms.OfType<LoadandSendprogressForm>().Single().Close();
+            Assert.True(Bench.Until(() => (LoadandSendprogressForm.errortext ?? "").Contains("参数读取完成!"), 10000));
         }
     }
 
