@@ -253,11 +253,17 @@ namespace ZenlaLin
                         Point_Push.Add(data[i * 16 + 6]);
                         Point_zonef.Add((data[i * 16 + 8] << 16) + data[i * 16 + 7]);
                         Point_zonen.Add((data[i * 16 + 10] << 16) + data[i * 16 + 9]);
-                        Point_nigpos.Add(Convert.ToUInt32((data[i * 16 + 12] << 16) + data[i * 16 + 11]));
+                        Point_nigpos.Add(Convert.ToUInt32(((uint)data[i * 16 + 12] << 16) + data[i * 16 + 11]));
                         Point_transfer.Add(data[i * 16 + 13]);
                         Point_flag.Add(data[i * 16 + 14]);
                         Point_Timing.Add(data[i * 16 + 15]);
                     }
+                }
+                else
+                {
+                    // A block that still fails ends the read, so no later point lands at a failed
+                    // block's indices; the lists then hold fewer than 63 points.
+                    return;
                 }
             }
 
@@ -286,7 +292,7 @@ namespace ZenlaLin
                     Point_Push.Add(data2[i * 16 + 6]);
                     Point_zonef.Add((data2[i * 16 + 8] << 16) + data2[i * 16 + 7]);
                     Point_zonen.Add((data2[i * 16 + 10] << 16) + data2[i * 16 + 9]);
-                    Point_nigpos.Add(Convert.ToUInt32((data2[i * 16 + 12] << 16) + data2[i * 16 + 11]));
+                    Point_nigpos.Add(Convert.ToUInt32(((uint)data2[i * 16 + 12] << 16) + data2[i * 16 + 11]));
                     Point_transfer.Add(data2[i * 16 + 13]);
                     Point_flag.Add(data2[i * 16 + 14]);
                     Point_Timing.Add(data2[i * 16 + 15]);
@@ -296,9 +302,9 @@ namespace ZenlaLin
         #region 数据改变时的处理 
         private void Point_data_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            // Any conversion error ends the handler with nothing sent and the cached list
-            // unchanged. Examples are text in a numeric cell or a negative value in a ushort
-            // field.
+            // Any conversion error ends the handler with nothing sent, the cached list unchanged
+            // and a failure message. Examples are text in a numeric cell or a negative value in a
+            // ushort field.
             try
             {
                 // Only edits in the value column are sent, and nothing is written while
@@ -370,7 +376,7 @@ namespace ZenlaLin
                                 info21.rc = Link.rc;
                                 info21.Addr = 2403 + Addr * 100 + Remainder * 16;
                                 // Convert.ToUInt16 accepts 0 to 65535. Any other value throws, and
-                                // the catch at the end of the handler absorbs it, so nothing is
+                                // the catch at the end of the handler reports it, so nothing is
                                 // queued.
                                 info21.value = Convert.ToUInt16(Point_data.Rows[2].Cells[1].Value);
                                 tri.Add(info21);
@@ -519,7 +525,12 @@ namespace ZenlaLin
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                // A 32-bit field may throw after taking the bus, so the bus is handed back here.
+                Reusecommon.Reuse.ModbusRWPriority = 3;
+                Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
+            }
         }
         #endregion
 
@@ -636,7 +647,14 @@ namespace ZenlaLin
         {
             if (ModbusRW.sp.IsOpen)
             {
-                int tempint = (int)Math.Round(1000 * Convert.ToDouble(textBox1.Text));
+                double width;
+                // A width that is not a number is reported and not sent.
+                if (!double.TryParse(textBox1.Text, out width))
+                {
+                    Reusecommon.Reuse.Reportext("写入失败!", "Write failed!");
+                    return;
+                }
+                int tempint = (int)Math.Round(1000 * width);
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
                 Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
                 info21.rc = Link.rc;

@@ -261,52 +261,59 @@ namespace ZenlaLin
                     FileStream fs;
                     // FileMode.Create overwrites an existing file of the same name.
                     fs = new FileStream(savefiledialog.FileName, FileMode.Create);
-                    StreamWriter m_streamWriter = new StreamWriter(fs);
-                    // Writes one "Name[i]=value" line per field, with twelve fields per point in a
-                    // fixed order. readconfig depends on this order.
-                    for (int i = 0; i < 63; i++)
+                    // The writer closes the file also when writing throws part way.
+                    using (StreamWriter m_streamWriter = new StreamWriter(fs))
                     {
-                        m_streamWriter.WriteLine(string.Format("Point_Model[{0}]", i) + "=" + prmodeform.Point_Model[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_pos[{0}]", i) + "=" + prmodeform.Point_pos[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_Vel[{0}]", i) + "=" + prmodeform.Point_Vel[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_ACC[{0}]", i) + "=" + prmodeform.Point_ACC[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_DEC[{0}]", i) + "=" + prmodeform.Point_DEC[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_Push[{0}]", i) + "=" + prmodeform.Point_Push[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_zonef[{0}]", i) + "=" + prmodeform.Point_zonef[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_zonen[{0}]", i) + "=" + prmodeform.Point_zonen[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_nigpos[{0}]", i) + "=" + prmodeform.Point_nigpos[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_transfer[{0}]", i) + "=" + prmodeform.Point_transfer[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_flag[{0}]", i) + "=" + prmodeform.Point_flag[i]);
-                        m_streamWriter.WriteLine(string.Format("Point_Timing[{0}]", i) + "=" + prmodeform.Point_Timing[i]);
+                        // Writes one "Name[i]=value" line per field, with twelve fields per point in a
+                        // fixed order. readconfig depends on this order.
+                        for (int i = 0; i < 63; i++)
+                        {
+                            m_streamWriter.WriteLine(string.Format("Point_Model[{0}]", i) + "=" + prmodeform.Point_Model[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_pos[{0}]", i) + "=" + prmodeform.Point_pos[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_Vel[{0}]", i) + "=" + prmodeform.Point_Vel[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_ACC[{0}]", i) + "=" + prmodeform.Point_ACC[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_DEC[{0}]", i) + "=" + prmodeform.Point_DEC[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_Push[{0}]", i) + "=" + prmodeform.Point_Push[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_zonef[{0}]", i) + "=" + prmodeform.Point_zonef[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_zonen[{0}]", i) + "=" + prmodeform.Point_zonen[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_nigpos[{0}]", i) + "=" + prmodeform.Point_nigpos[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_transfer[{0}]", i) + "=" + prmodeform.Point_transfer[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_flag[{0}]", i) + "=" + prmodeform.Point_flag[i]);
+                            m_streamWriter.WriteLine(string.Format("Point_Timing[{0}]", i) + "=" + prmodeform.Point_Timing[i]);
+                        }
+                        // The loops stop one short of Rows.Count, so the last grid row is never saved.
+                        // The load and the download skip that row in the same way.
+                        for (int i = 0; i < runSettingForm.dataGridView1.Rows.Count - 1; i++)
+                        {
+                            m_streamWriter.WriteLine(string.Format("RunParameter[{0}]={1}", i, runSettingForm.value[i]));
+                        }
+                        for (int i = 0; i < iOSettingForm.dataGridView1.Rows.Count - 1; i++)
+                        {
+                            m_streamWriter.WriteLine(string.Format("IOParameter[{0}]={1}", i, iOSettingForm.value[i]));
+                        }
+                       m_streamWriter.Flush();
+                       m_streamWriter.Close();
+                       fs.Close(); 
                     }
-                    // The loops stop one short of Rows.Count, so the last grid row is never saved.
-                    // The load and the download skip that row in the same way.
-                    for (int i = 0; i < runSettingForm.dataGridView1.Rows.Count - 1; i++)
-                    {
-                        m_streamWriter.WriteLine(string.Format("RunParameter[{0}]={1}", i, runSettingForm.value[i]));
-                    }
-                    for (int i = 0; i < iOSettingForm.dataGridView1.Rows.Count - 1; i++)
-                    {
-                        m_streamWriter.WriteLine(string.Format("IOParameter[{0}]={1}", i, iOSettingForm.value[i]));
-                    }
-                   m_streamWriter.Flush();
-                   m_streamWriter.Close();
-                   fs.Close(); 
                    MessageBox.Show("Writing has been completed!");
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         private void TSBtn_LoadParameter_Click(object sender, EventArgs e)
         {
             progress = new ProgressForm();
             progress.Show();
+            // pri is reset before the worker starts, so the progress bar starts from 0 and the
+            // worker's last value is not overwritten.
+            pri = 0;
             Thread WriteRegisterthread = new Thread(new ThreadStart(WriteRegisterThread));
             WriteRegisterthread.Start();
             isloadopen = true;//打开下载进度条
-            // pri is reset so the progress bar starts from 0.
-            pri = 0;
         }
         /// <summary>
         /// Runs on a worker thread and writes all 63 points, then the run parameters, then queues
@@ -410,7 +417,7 @@ namespace ZenlaLin
                         switch (runSettingForm.datatype[j])
                         {
                             case "UINT":
-                                runvalue[n] = Convert.ToInt16(runSettingForm.value[j]);
+                                runvalue[n] = (short)Convert.ToUInt16(runSettingForm.value[j]);
                                 n++;
                                 break;
                             case "DINT":
@@ -434,8 +441,7 @@ namespace ZenlaLin
                     Reusecommon.Reuse.ModbusRWPriority = 3;
                     // I/O values are not written directly. They are handed to
                     // Reuse.AddModbusWrite, each with its own address from iOSettingForm.addr. A
-                    // value that is not a UInt16 number throws here, and pri then never reaches
-                    // 12.
+                    // value that is not a UInt16 number throws here, and the catch reports it.
                     List<TransmitingRegisterInfo> transmitingRegister = new List<TransmitingRegisterInfo>();
                     for (int j = 0; j < iOSettingForm.dataGridView1.Rows.Count - 1; j++)
                     {
@@ -448,8 +454,18 @@ namespace ZenlaLin
                     Reuse.AddModbusWrite(transmitingRegister);
                     pri = 12;
                 }
+                else
+                {
+                    pri = 12;
+                    Reuse.Reportext("请先连接驱动器!", "Please connect the drive first!");
+                }
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                // pri = 12 closes the progress window; the failure is reported.
+                pri = 12;
+                Reuse.Reportext("写入失败!", "Write failed!");
+            }
         }
         private void TSBtn_Open_Click(object sender, EventArgs e)
         {
@@ -463,7 +479,10 @@ namespace ZenlaLin
                     ShowData();
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
         /// <summary>
         /// The index counters tie this reader to the layout written by TSBtn_Save_Click. A point
@@ -474,79 +493,82 @@ namespace ZenlaLin
         {
             FileStream fs;
             fs = new FileStream(filepath, FileMode.Open, FileAccess.Read);
-            StreamReader m_streamReader = new StreamReader(fs);
-            string str;
-            int i = 0;
-            int j = 0;
-            int k = 0;
-            // A value that fails to convert throws out of this method. The caller swallows the
-            // exception, so fields already read keep their new values and ShowData is not called.
-            while ((str = m_streamReader.ReadLine()) != null)
+            // The reader closes the file also when a value fails to convert.
+            using (StreamReader m_streamReader = new StreamReader(fs))
             {
-                string[] tempArr = str.Split('=');
-                if (tempArr[0] == string.Format("Point_Model[{0}]", i))
+                string str;
+                int i = 0;
+                int j = 0;
+                int k = 0;
+                // A value that fails to convert throws out of this method. The caller reports the
+                // exception; fields already read keep their new values and ShowData is not called.
+                while ((str = m_streamReader.ReadLine()) != null)
                 {
-                    prmodeform.Point_Model[i] = Convert.ToUInt16(tempArr[1]);
+                    string[] tempArr = str.Split('=');
+                    if (tempArr[0] == string.Format("Point_Model[{0}]", i))
+                    {
+                        prmodeform.Point_Model[i] = Convert.ToUInt16(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_pos[{0}]", i))
+                    {
+                        prmodeform.Point_pos[i] = Convert.ToInt32(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_Vel[{0}]", i))
+                    {
+                        prmodeform.Point_Vel[i] = Convert.ToUInt16(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_ACC[{0}]", i))
+                    {
+                        prmodeform.Point_ACC[i] = Convert.ToUInt16(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_DEC[{0}]", i))
+                    {
+                        prmodeform.Point_DEC[i] = Convert.ToUInt16(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_Push[{0}]", i))
+                    {
+                        prmodeform.Point_Push[i] = Convert.ToUInt16(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_zonef[{0}]", i))
+                    {
+                        prmodeform.Point_zonef[i] = Convert.ToInt32(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_zonen[{0}]", i))
+                    {
+                        prmodeform.Point_zonen[i] = Convert.ToInt32(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_nigpos[{0}]", i))
+                    {
+                        prmodeform.Point_nigpos[i] = Convert.ToUInt32(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_transfer[{0}]", i))
+                    {
+                        prmodeform.Point_transfer[i] = Convert.ToUInt16(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_flag[{0}]", i))
+                    {
+                        prmodeform.Point_flag[i] = Convert.ToUInt16(tempArr[1]);
+                    }
+                    if (tempArr[0] == string.Format("Point_Timing[{0}]", i))
+                    {
+                        prmodeform.Point_Timing[i] = Convert.ToUInt16(tempArr[1]);
+                        i++;
+                    }
+                    if (tempArr[0] == string.Format("RunParameter[{0}]", j))
+                    {
+                        runSettingForm.value[j] = tempArr[1];
+                        j++;
+                    }
+                    if (tempArr[0] == string.Format("IOParameter[{0}]", k))
+                    {
+                        iOSettingForm.value[k] = tempArr[1];
+                        k++;
+                    }
                 }
-                if (tempArr[0] == string.Format("Point_pos[{0}]", i))
-                {
-                    prmodeform.Point_pos[i] = Convert.ToInt32(tempArr[1]);
-                }
-                if (tempArr[0] == string.Format("Point_Vel[{0}]", i))
-                {
-                    prmodeform.Point_Vel[i] = Convert.ToUInt16(tempArr[1]);
-                }
-                if (tempArr[0] == string.Format("Point_ACC[{0}]", i))
-                {
-                    prmodeform.Point_ACC[i] = Convert.ToUInt16(tempArr[1]);
-                }
-                if (tempArr[0] == string.Format("Point_DEC[{0}]", i))
-                {
-                    prmodeform.Point_DEC[i] = Convert.ToUInt16(tempArr[1]);
-                }
-                if (tempArr[0] == string.Format("Point_Push[{0}]", i))
-                {
-                    prmodeform.Point_Push[i] = Convert.ToUInt16(tempArr[1]);
-                }
-                if (tempArr[0] == string.Format("Point_zonef[{0}]", i))
-                {
-                    prmodeform.Point_zonef[i] = Convert.ToInt32(tempArr[1]);
-                }
-                if (tempArr[0] == string.Format("Point_zonen[{0}]", i))
-                {
-                    prmodeform.Point_zonen[i] = Convert.ToInt32(tempArr[1]);
-                }
-                if (tempArr[0] == string.Format("Point_nigpos[{0}]", i))
-                {
-                    prmodeform.Point_nigpos[i] = Convert.ToUInt32(tempArr[1]);
-                }
-                if (tempArr[0] == string.Format("Point_transfer[{0}]", i))
-                {
-                    prmodeform.Point_transfer[i] = Convert.ToUInt16(tempArr[1]);
-                }
-                if (tempArr[0] == string.Format("Point_flag[{0}]", i))
-                {
-                    prmodeform.Point_flag[i] = Convert.ToUInt16(tempArr[1]);
-                }
-                if (tempArr[0] == string.Format("Point_Timing[{0}]", i))
-                {
-                    prmodeform.Point_Timing[i] = Convert.ToUInt16(tempArr[1]);
-                    i++;
-                }
-                if (tempArr[0] == string.Format("RunParameter[{0}]", j))
-                {
-                    runSettingForm.value[j] = tempArr[1];
-                    j++;
-                }
-                if (tempArr[0] == string.Format("IOParameter[{0}]", k))
-                {
-                    iOSettingForm.value[k] = tempArr[1];
-                    k++;
-                }
+                      fs.Flush();
+                      fs.Close();
+                      m_streamReader.Close();
             }
-                  fs.Flush();
-                  fs.Close();
-                  m_streamReader.Close();
         }
 
         /// <summary>

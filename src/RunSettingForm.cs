@@ -206,8 +206,8 @@ namespace ZenlaLin
 		}
 
 		/// <summary>
-		/// Sends an edited Value cell to the controller. Any exception is swallowed, so a bad entry
-		/// produces no write and no message.
+		/// Sends an edited Value cell to the controller. Any exception ends it with a failure
+		/// message, so a bad entry produces no write.
 		/// </summary>
 		private void dataGridView1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
 		{
@@ -267,6 +267,7 @@ namespace ZenlaLin
             }
             catch (Exception)
             {
+                Reuse.Reportext("写入失败!", "Write failed!");
             }
         }
 

@@ -162,6 +162,7 @@ public class PointSettingsTests : IDisposable
         prmode.Point_pos[13] = 70000;
         prmode.Point_Timing[61] = 300;
         run.value[0] = "-1";
+        run.value[2] = "40000";
         run.value[18] = "1";
         io.value[0] = "5";
         io.value[14] = "9";
@@ -175,8 +176,70 @@ public class PointSettingsTests : IDisposable
         Assert.Equal(new ushort[] { 0x1170, 1 }, new[] { bench.Drive.Registers[2617], bench.Drive.Registers[2618] });
         Assert.Equal(300, bench.Drive.Registers[3416 + 15]);
         Assert.Equal(new ushort[] { 0xFFFF, 0xFFFF }, new[] { bench.Drive.Registers[1700], bench.Drive.Registers[1701] });
+        Assert.Equal(40000, bench.Drive.Registers[1704]);
         Assert.Equal(1, bench.Drive.Registers[1722]);
         Assert.True(Bench.Until(() => bench.Drive.Registers[1800] == 5 && bench.Drive.Registers[1814] == 9));
+    }
+
+    [Fact]
+    public void ADownloadThatFailsClosesTheProgressAndIsReported()
+    {
+        Open();
+        io.value[3] = "x";
+        Private.Click(form, "TSBtn_LoadParameter_Click");
+        ProgressForm progress = Private.Get<ProgressForm>(form, "progress");
+        Assert.True(Bench.Until(() => progress.IsDisposed, 15000));
+        Assert.True(bench.Said("写入失败!"));
+    }
+
+    [Fact]
+    public void ABlockThatCannotBeReadEndsThePointRead()
+    {
+        // Here the test plays the drive on a cable of its own and stays silent for the block at
+        // 2600 (points 12 to 17).
+        string dir = Path.Combine(bench.Dir, "silent");
+        Directory.CreateDirectory(dir);
+        System.Diagnostics.Process socat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("socat", string.Format("pty,raw,echo=0,link={0}/drive pty,raw,echo=0,link={0}/program", dir)) { UseShellExecute = false });
+        try
+        {
+            Assert.True(Bench.Until(() => File.Exists(dir + "/drive") && File.Exists(dir + "/program")));
+            bench.Drive.Registers[2516] = 3;
+            bench.Drive.Registers[2800] = 5;
+            using (FileStream line = new FileStream(dir + "/drive", FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1))
+            {
+                System.Threading.Thread drive = new System.Threading.Thread(() =>
+                {
+                    byte[] request = new byte[8];
+                    try
+                    {
+                        while (true)
+                        {
+                            for (int got = 0; got < 8;) got += line.Read(request, got, 8 - got);
+                            if (((request[2] << 8) | request[3]) == 2600) continue;
+                            byte[] reply = bench.Drive.AnswerRtu(request);
+                            line.Write(reply, 0, reply.Length);
+                            line.Flush();
+                        }
+                    }
+                    catch (Exception) { }
+                });
+                drive.IsBackground = true;
+                drive.Start();
+                bench.Disconnect();
+                Assert.Equal(ModbusRW.SUCCESS, ModbusRW.modbusRWcs.ConnectRTU(dir + "/program", 9600, 1, 8, "None"));
+                using (PRModeForm points = new PRModeForm())
+                {
+                    points.ReadRegister();
+                    Assert.Equal(12, points.Point_Model.Count);
+                    Assert.Equal(3, points.Point_Model[7]);
+                }
+            }
+        }
+        finally
+        {
+            bench.Disconnect();
+            socat.Kill();
+        }
     }
 
     [Fact]
@@ -201,6 +264,10 @@ public class PointSettingsTests : IDisposable
         Private.Get<TextBox>(prmode, "textBox1").Text = "1.25";
         Private.Click(prmode, "Btn_ChangeInc_Click");
         Assert.True(Bench.Until(() => bench.Drive.Registers[1714] == 1250));
+        Private.Get<TextBox>(prmode, "textBox1").Text = "abc";
+        Private.Click(prmode, "Btn_ChangeInc_Click");
+        Assert.True(bench.Said("写入失败!"));
+        Assert.Equal(1250, bench.Drive.Registers[1714]);
     }
 
     [Fact]
