@@ -456,15 +456,15 @@ namespace ZenlaLin
                 }
                 else
                 {
-                    pri = 12;
                     Reuse.Reportext("请先连接驱动器!", "Please connect the drive first!");
+                    pri = 12;
                 }
             }
             catch (Exception)
             {
-                // pri = 12 closes the progress window; the failure is reported.
-                pri = 12;
+                // The failure is reported, then pri = 12 closes the progress window.
                 Reuse.Reportext("写入失败!", "Write failed!");
+                pri = 12;
             }
         }
         private void TSBtn_Open_Click(object sender, EventArgs e)
