@@ -62,7 +62,7 @@ namespace ZenlaLin
                     GetAllAddr(model);
                     break;
             }
-            // Never reached as true in the shown switch, because every branch sets model to 0.
+            // Never true here, because every branch of the switch sets model to 0.
             if (model == -1)
             {
                 return false;

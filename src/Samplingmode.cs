@@ -59,7 +59,7 @@ namespace ZenlaLin
         public static Samplingmode4 Sm4 = new Samplingmode4();
     }
     /// <summary>
-    /// Mode 10 follows the same pattern; the shown code keeps no classes for modes 5 to 9.
+    /// Mode 10 follows the same pattern; there are no classes for modes 5 to 9.
     /// </summary>
     public class Samplingmode10
     {
