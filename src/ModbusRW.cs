@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Threading;
-using System.Windows;
 using System.Net.Sockets;
 
 
@@ -59,10 +58,10 @@ namespace ZenlaLin
         /// Opens the serial port with the given settings. A stop bit value other than 1 or 2, or an
         /// unknown parity name, leaves the port's previous setting in place.
         /// </summary>
-        public int ConnectRTU(string PortNo, int Bd, int StopBit, int DataBit,string PrityBitstr)
+        public int ConnectRTU(string PortNo, int Bd, int StopBit, int DataBit,string ParityBitstr)
         {
             BdRate=Bd;
-            mb_timeout_txb = System.Convert.ToInt16(50);
+            mb_timeout_txb = 50;
             try
             {
                 sp.BaudRate = BdRate;
@@ -76,7 +75,7 @@ namespace ZenlaLin
                 {
                     sp.StopBits = StopBits.Two;
                 }
-               switch (PrityBitstr)
+               switch (ParityBitstr)
                 {
                     case "None":
                         sp.Parity = Parity.None;
@@ -112,10 +111,10 @@ namespace ZenlaLin
                }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this.MbError(UNKOWNERROR);
-                return -1;
+                return UNKOWNERROR;
             }
             return SUCCESS;
 
@@ -135,7 +134,7 @@ namespace ZenlaLin
                 ModbusOpen = -1;
                 return "关闭成功";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 
                 return "关闭失败";
@@ -148,7 +147,7 @@ namespace ZenlaLin
         /// (tcpCount, big-endian), protocol 0 and length 6. The length 6 counts unit id, function,
         /// address and count.
         /// </summary>
-        public int ReadFiles(int rc, int RegisterAddr, int readCount, ushort[] desk) 
+        public int ReadFiles(int rc, int RegisterAddr, int readCount, ushort[] dest) 
         {
             try
             {
@@ -208,7 +207,7 @@ namespace ZenlaLin
                         // The loop count comes from the byte count in the reply, at offset 8.
                         for (int i = 0; i < (mymssageReceive[8] / 2); i++)
                         {
-                            desk[i] = System.Convert.ToUInt16((mymssageReceive[9 + i * 2] << 8) | mymssageReceive[10 + i * 2]);
+                            dest[i] = System.Convert.ToUInt16((mymssageReceive[9 + i * 2] << 8) | mymssageReceive[10 + i * 2]);
                         }
 
                     }
@@ -230,7 +229,7 @@ namespace ZenlaLin
                 return UNKOWNERROR;
             }
             }
-            catch (SocketException ex)
+            catch (SocketException)
             {
 
                 this.MbError(ERROR_TIMEOUT);
@@ -308,7 +307,7 @@ namespace ZenlaLin
                     }
                     tcpCount++;
                 }
-                catch (SocketException ex)
+                catch (SocketException)
                 {
                     this.MbError(ERROR_TIMEOUT);
                     mb_status = (int)MB_STATUS.MB_FREE;
@@ -322,7 +321,7 @@ namespace ZenlaLin
                 return UNKOWNERROR;
             }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this.MbError(ERROR_TIMEOUT);
                 mb_status = (int)MB_STATUS.MB_FREE;
@@ -346,7 +345,7 @@ namespace ZenlaLin
                 int rcvNum = 0;
                 if (sockClient != null && sockClient.Connected)
                 {
-                    sp.ReadTimeout = (int)System.Convert.ToInt16(100);
+                    sp.ReadTimeout = 100;
                     mymssageSend[0] = System.Convert.ToByte((tcpCount >> 8) & 0xff);
                     mymssageSend[1] = System.Convert.ToByte(tcpCount & 0xff);
                     mymssageSend[2] = System.Convert.ToByte(0);
@@ -382,7 +381,7 @@ namespace ZenlaLin
                         }
                         tcpCount++;
                     }
-                    catch (SocketException ex)
+                    catch (SocketException)
                     {
                         this.MbError(ERROR_TIMEOUT);
                         return UNKOWNERROR;
@@ -394,7 +393,7 @@ namespace ZenlaLin
                     return UNKOWNERROR;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 this.MbError(ERROR_TIMEOUT);
                 return UNKOWNERROR;
@@ -403,38 +402,38 @@ namespace ZenlaLin
             return SUCCESS;
         }
 
-        //Modbus RTU CRC16计算 MsgBytes待计算CRC的数据  pMsgLen数据的长度 called by ModbusWrite,ModbusRead
+        //Modbus RTU CRC16计算 MsgBytes待计算CRC的数据  DataLen数据的长度 called by ReadRegister, WriteRegister, WriteMultipleRegister and Readscope1
         private UInt16 CRC16(byte[] MsgBytes, UInt16 DataLen)
         {
-            UInt16 CRC16Lo;
+            UInt16 crc;
             UInt16 i;
-            UInt16 flag;
-            CRC16Lo = 0xFFFF;
+            UInt16 bit;
+            crc = 0xFFFF;
             for (i = 0; i < DataLen; i++)
             {
-                CRC16Lo = (UInt16)(Convert.ToUInt32((UInt16)MsgBytes[i]) ^ Convert.ToUInt32(CRC16Lo));
+                crc = (UInt16)(MsgBytes[i] ^ crc);
 
-                for (flag = 0; flag < 8; flag++)
-                    if ((CRC16Lo & 0x0001) != 0)
+                for (bit = 0; bit < 8; bit++)
+                    if ((crc & 0x0001) != 0)
                     {
-                        CRC16Lo >>= 1;
-                        CRC16Lo ^= 0xA001;
+                        crc >>= 1;
+                        crc ^= 0xA001;
                     }
                     else
                     {
-                        CRC16Lo >>= 1;
+                        crc >>= 1;
                     }
 
             }
-            return CRC16Lo;
+            return crc;
         }
 
         /// <summary>
-        /// Reads readCount holding registers (function 3) from station rc into desk, over the
+        /// Reads readCount holding registers (function 3) from station rc into dest, over the
         /// serial port when it is open and otherwise over the TCP socket. It returns SUCCESS, -1 on
         /// a bad count, reply or error, and -3 when the bus stays write-busy too long.
         /// </summary>
-        public int ReadRegister(int rc, int RegisterAddr, int readCount, ushort[] desk)
+        public int ReadRegister(int rc, int RegisterAddr, int readCount, ushort[] dest)
         {
             //rc 为站号
             lock (sp)
@@ -455,7 +454,7 @@ namespace ZenlaLin
                             // 123 registers needs 123*2+5 = 251 bytes, so it still fits.
                             if (readCount > 123)
                             {
-                                return -1;     
+                                return UNKOWNERROR;     
                             }
                             ts[0] = System.Convert.ToByte(rc);
                             ts[1] = System.Convert.ToByte(3);
@@ -492,7 +491,7 @@ namespace ZenlaLin
                                 {
                                     sp.DiscardInBuffer();
                                 }
-                                catch (Exception e2)
+                                catch (Exception)
                                 {
                                     //操作的时间比较长，串口意外关闭，
                                     this.MbError(ERROR_TIMEOUT);
@@ -550,25 +549,25 @@ namespace ZenlaLin
                             if (ts2[rcvNum - 1] != ((masterR >> 8) & 0xff) || (ts2[rcvNum - 2] != (masterR & 0xff)))	//CRC错误
                             {
                                 mb_status = (int)MB_STATUS.MB_FREE;
-                                return -1;
+                                return UNKOWNERROR;
                             }
                             // A drive that reports an exception sets a different function code
                             // here, and that fails this check.
                             if (ts2[1] != ts[1])
                             {
                                 mb_status = (int)MB_STATUS.MB_FREE;
-                                return -1;
+                                return UNKOWNERROR;
                             }
                             // The copy count comes from the byte count in the reply, not from
-                            // readCount. desk must hold at least that many entries.
+                            // readCount. dest must hold at least that many entries.
                             for (int i = 0; i < ts2[2] / 2; i++)
                             {
-                                desk[i] = (UInt16)(((ushort)(ts2[i * 2 + 3] << 8)) | ((ushort)(ts2[i * 2 + 4])));
+                                dest[i] = (UInt16)(((ushort)(ts2[i * 2 + 3] << 8)) | ((ushort)(ts2[i * 2 + 4])));
                             }
                         }
                         else if (sockClient != null && sockClient.Connected)
                         {
-                            return ReadFiles(rc, RegisterAddr, readCount, desk);
+                            return ReadFiles(rc, RegisterAddr, readCount, dest);
                         }
                     
                 }
@@ -609,7 +608,7 @@ namespace ZenlaLin
                         ts[4] = (byte)((value >> 8) & 0xff);
                         ts[5] = (byte)(value & 0xff);
 
-                        UInt16 masterR = this.CRC16(ts, (UInt16)6);
+                        UInt16 masterR = this.CRC16(ts, 6);
                         ts[6] = (byte)(masterR & 0xff);
                         ts[7] = (byte)((masterR >> 8) & 0xff);
                         //Modbus RTU 主机发送 Start 数据指令
@@ -663,14 +662,14 @@ namespace ZenlaLin
                                     // before the error is returned.
                                     if (i == 1)
                                     {
-                                        byte[] tsHex = new byte[8];
-                                        byte[] tsHexStr2 = new byte[8];
+                                        byte[] receivedHex = new byte[8];
+                                        byte[] sentHex = new byte[8];
                                         for (int j = 0; j < 8; j++)
                                         {
-                                            tsHexStr2[j] = ts[j];
-                                            tsHex[j] = ts2[j];
+                                            sentHex[j] = ts[j];
+                                            receivedHex[j] = ts2[j];
                                         }
-                                        System.Windows.Forms.MessageBox.Show(String.Format("发送的功能码{0}与接受的功能码{1}不一致", BitConverter.ToString(tsHexStr2), BitConverter.ToString(tsHex)));
+                                        System.Windows.Forms.MessageBox.Show(String.Format("发送的功能码{0}与接受的功能码{1}不一致", BitConverter.ToString(sentHex), BitConverter.ToString(receivedHex)));
                                     }
                                     this.MbError(ERROR_CRCERROR);
                                     mb_status = (int)MB_STATUS.MB_FREE;
@@ -726,7 +725,7 @@ namespace ZenlaLin
                         // = 255 bytes.
                         if (writeCount > 123)
                         {
-                            return -1;
+                            return UNKOWNERROR;
                         }
                         ts[0] = (byte)rc;
                         ts[1] = 0x10;
@@ -758,7 +757,7 @@ namespace ZenlaLin
                             if (tryconnectNum > 50)
                             {
                                 mb_status = (int)MB_STATUS.MB_FREE;
-                                return -1;
+                                return UNKOWNERROR;
                             }
                             tryconnectNum++;
                         }
@@ -817,7 +816,7 @@ namespace ZenlaLin
                                 if (ts2[1] != ts[1])
                                 {
                                     mb_status = (int)MB_STATUS.MB_FREE;
-                                    return -1;
+                                    return UNKOWNERROR;
                                 }
                             }
                             else
@@ -943,7 +942,7 @@ namespace ZenlaLin
                         {
                             sp.Write(ts, 0, 8);
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                             this.MbError(ERROR_SENDFAIL);
                             mb_status = (int)MB_STATUS.MB_FREE;
