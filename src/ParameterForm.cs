@@ -83,27 +83,27 @@ namespace ZenlaLin
             switch (ZenlaLin.language)
             {
                 case 0:
-                    ToolStripMenuItem HexSwitch = (ToolStripMenuItem)contextMenu.Items.Add("10进制");//转换为10进制显示
-                    ToolStripMenuItem DecSwitch = (ToolStripMenuItem)contextMenu.Items.Add("16进制");//转换为16进制显示
+                    ToolStripMenuItem DecSwitch = (ToolStripMenuItem)contextMenu.Items.Add("10进制");//转换为10进制显示
+                    ToolStripMenuItem HexSwitch = (ToolStripMenuItem)contextMenu.Items.Add("16进制");//转换为16进制显示
                     Xmldata.ContextMenuStrip = contextMenu;
-                    HexSwitch.Click += new EventHandler(Menu_Item1_Click);
-                    DecSwitch.Click += new EventHandler(Menu_Item2_Click);
-                    HexSwitch.Checked = true;
-                    DecSwitch.Checked = false;
+                    DecSwitch.Click += new EventHandler(DecimalMenuItem_Click);
+                    HexSwitch.Click += new EventHandler(HexMenuItem_Click);
+                    DecSwitch.Checked = true;
+                    HexSwitch.Checked = false;
                     break;
                 case 1:
-                    ToolStripMenuItem HexSwitch2 = (ToolStripMenuItem)contextMenu.Items.Add("Decimal");//转换为10进制显示
-                    ToolStripMenuItem DecSwitch2 = (ToolStripMenuItem)contextMenu.Items.Add("Hexadecimal");//转换为16进制显示
+                    ToolStripMenuItem DecSwitch2 = (ToolStripMenuItem)contextMenu.Items.Add("Decimal");//转换为10进制显示
+                    ToolStripMenuItem HexSwitch2 = (ToolStripMenuItem)contextMenu.Items.Add("Hexadecimal");//转换为16进制显示
                     Xmldata.ContextMenuStrip = contextMenu;
-                    HexSwitch2.Click += new EventHandler(Menu_Item1_Click);
-                    DecSwitch2.Click += new EventHandler(Menu_Item2_Click);
-                    HexSwitch2.Checked = true;
-                    DecSwitch2.Checked = false;
+                    DecSwitch2.Click += new EventHandler(DecimalMenuItem_Click);
+                    HexSwitch2.Click += new EventHandler(HexMenuItem_Click);
+                    DecSwitch2.Checked = true;
+                    HexSwitch2.Checked = false;
                     break;
             }
         }
 
-        private void Menu_Item1_Click(object sender, EventArgs e)
+        private void DecimalMenuItem_Click(object sender, EventArgs e)
         {
             ToolStripMenuItem selectedToolStripMenuItem = sender as ToolStripMenuItem;
 
@@ -130,7 +130,7 @@ namespace ZenlaLin
                 ReadAllRegister();
             }
         }
-        private void Menu_Item2_Click(object sender, EventArgs e)
+        private void HexMenuItem_Click(object sender, EventArgs e)
         {
             ToolStripMenuItem selectedToolStripMenuItem = sender as ToolStripMenuItem;
 
@@ -605,8 +605,8 @@ namespace ZenlaLin
             int rowindex = 0;
             treeView1.Nodes.Clear();
             // The root node shows the product name and is WriteParameterfile's default file name.
-            ProductModel = xnRoot.Attributes["Productname"].Value.ToString();
-            treeView1.Nodes.Add(xnRoot.Attributes["Productname"].Value.ToString());           
+            ProductModel = xnRoot.Attributes["Productname"].Value;
+            treeView1.Nodes.Add(xnRoot.Attributes["Productname"].Value);           
             // Each Object is one parameter group and one tree node. Each Info/SubItem is one grid
             // row with address "group.SubIdx".
             foreach (System.Xml.XmlNode nobj in xnRoot.SelectNodes("Object"))
@@ -816,30 +816,30 @@ namespace ZenlaLin
                     }
                     else
                     {
-                        string xmlxia = n.SelectSingleNode("Value").InnerText;
+                        string valueText = n.SelectSingleNode("Value").InnerText;
                         // "#x" marks hex. "#x1F" becomes "0x1F", which Convert.ToInt32(..., 16)
                         // accepts, giving 31. The parsed number is stored as an int; any other
                         // text is stored as the string itself.
-                        if (System.Text.RegularExpressions.Regex.IsMatch(xmlxia, "#x"))
+                        if (System.Text.RegularExpressions.Regex.IsMatch(valueText, "#x"))
                         {
-                            int x16to10 = Convert.ToInt32(System.Text.RegularExpressions.Regex.Replace(xmlxia, "#x", "0x"), 16);
-                            Xmldata.Rows[rowindexxml].Cells[2].Value = x16to10;
+                            int hexValue = Convert.ToInt32(System.Text.RegularExpressions.Regex.Replace(valueText, "#x", "0x"), 16);
+                            Xmldata.Rows[rowindexxml].Cells[2].Value = hexValue;
                         }
                         else
                         {
-                            Xmldata.Rows[rowindexxml].Cells[2].Value = xmlxia;
+                            Xmldata.Rows[rowindexxml].Cells[2].Value = valueText;
                         }
                     }
 
-                    string xmlxia2 = n.SelectSingleNode("DefaultValue").InnerText;
-                    if (System.Text.RegularExpressions.Regex.IsMatch(xmlxia2, "#x"))
+                    string defaultText = n.SelectSingleNode("DefaultValue").InnerText;
+                    if (System.Text.RegularExpressions.Regex.IsMatch(defaultText, "#x"))
                     {
-                        int x16to102 = Convert.ToInt32(System.Text.RegularExpressions.Regex.Replace(xmlxia2, "#x", "0x"), 16);
-                        Xmldata.Rows[rowindexxml].Cells[3].Value = x16to102;
+                        int hexDefault = Convert.ToInt32(System.Text.RegularExpressions.Regex.Replace(defaultText, "#x", "0x"), 16);
+                        Xmldata.Rows[rowindexxml].Cells[3].Value = hexDefault;
                     }
                     else
                     {
-                        Xmldata.Rows[rowindexxml].Cells[3].Value = xmlxia2;
+                        Xmldata.Rows[rowindexxml].Cells[3].Value = defaultText;
                     }
                     Xmldata.Rows[rowindexxml].Cells[4].Value = n.SelectSingleNode("DataType").InnerText;
                     // An unknown data type is only reported. The row stays, and neither read path
@@ -948,7 +948,6 @@ namespace ZenlaLin
             // Must run after names and value cells are filled, since it copies them from the grid.
             SendScopeRegister();
 
-            DebugForm.nomodbussavefile = "";
             // nomodbussavefile mirrors the layout WriteParameterfile writes: a title line, the
             // product model, then "address value" per row.
             DebugForm.nomodbussavefile = "RT parameter list\r\n" + ProductModel + "\r\n";
@@ -996,16 +995,16 @@ namespace ZenlaLin
                                     break;
                             }
                             Tortype.Add(Xmldata.Rows[j].Cells[4].Value.ToString());
-                            DataGridViewComboBoxCell DataGridViewComboBoxCellm = new DataGridViewComboBoxCell();
+                            DataGridViewComboBoxCell comboCell = new DataGridViewComboBoxCell();
                             // Comparing EditType with that of a fresh DataGridViewComboBoxCell is
                             // how this form tells combo rows from text rows.
-                            if (Xmldata.Rows[j].Cells[2].EditType == DataGridViewComboBoxCellm.EditType)//为DataGridViewComboBoxCell类型
+                            if (Xmldata.Rows[j].Cells[2].EditType == comboCell.EditType)//为DataGridViewComboBoxCell类型
                             {
                                 Torvalue.Add("Comobox");
-                                DataGridViewComboBoxCellm = (DataGridViewComboBoxCell)Xmldata.Rows[j].Cells[2];
-                                for (int k = 0; k < DataGridViewComboBoxCellm.Items.Count; k++)
+                                comboCell = (DataGridViewComboBoxCell)Xmldata.Rows[j].Cells[2];
+                                for (int k = 0; k < comboCell.Items.Count; k++)
                                 {
-                                    Torvaluecombox.Add(DataGridViewComboBoxCellm.Items[k].ToString());
+                                    Torvaluecombox.Add(comboCell.Items[k].ToString());
                                 }
                                 Torvaluecombox.Add(" ");
                             }
@@ -1051,14 +1050,14 @@ namespace ZenlaLin
                                     break;
                             }
                             DEPAtype.Add(Xmldata.Rows[j].Cells[4].Value.ToString());
-                            DataGridViewComboBoxCell DataGridViewComboBoxCellm = new DataGridViewComboBoxCell();
-                            if (Xmldata.Rows[j].Cells[2].EditType == DataGridViewComboBoxCellm.EditType)//为DataGridViewComboBoxCell类型
+                            DataGridViewComboBoxCell comboCell = new DataGridViewComboBoxCell();
+                            if (Xmldata.Rows[j].Cells[2].EditType == comboCell.EditType)//为DataGridViewComboBoxCell类型
                             {
                                 DEPAvalue.Add("Comobox");
-                                DataGridViewComboBoxCellm = (DataGridViewComboBoxCell)Xmldata.Rows[j].Cells[2];
-                                for (int k = 0; k < DataGridViewComboBoxCellm.Items.Count; k++)
+                                comboCell = (DataGridViewComboBoxCell)Xmldata.Rows[j].Cells[2];
+                                for (int k = 0; k < comboCell.Items.Count; k++)
                                 {
-                                    DEPAvaluecombox.Add(DataGridViewComboBoxCellm.Items[k].ToString());
+                                    DEPAvaluecombox.Add(comboCell.Items[k].ToString());
                                 }
                                 DEPAvaluecombox.Add(" ");
                             }
@@ -1100,8 +1099,7 @@ namespace ZenlaLin
                     System.IO.StreamWriter sw = new System.IO.StreamWriter(fs);
                     try
                     {
-                        string t = "RT parameter list";
-                        sw.WriteLine(t);
+                        sw.WriteLine("RT parameter list");
                         sw.WriteLine(ProductModel);
                         for (int i = 0; i < Xmldata.Rows.Count - 1; i++)
                         {
@@ -1114,13 +1112,13 @@ namespace ZenlaLin
                         fs.Close();
                         Reusecommon.Reuse.Reportext("参数保存成功!", "Writing has been completed!");
                     }
-                    catch (Exception sb)
+                    catch (Exception writeError)
                     {
                         sw.Flush();
                         //关闭流
                         sw.Close();
                         fs.Close();
-                        MessageBox.Show(sb.Message);
+                        MessageBox.Show(writeError.Message);
                     }
                 }
             }
@@ -1207,7 +1205,7 @@ namespace ZenlaLin
                                 // Progress per group: with 5 groups, i = 0..4 gives 0, 25, 50, 75,
                                 // 100; a single group gives 0.
                                 LoadandSendprogressForm.percent = (i) * 100 / Math.Max(1, treeView1.Nodes[0].Nodes.Count - 1);
-                                // groupxmlrowindex is a field shared with ReadgroupRrgister, which
+                                // groupxmlrowindex is a field shared with ReadgroupRegister, which
                                 // walks it to place the values read. It must hold exactly this
                                 // group's rows when that call starts.
                                 groupxmlrowindex.Clear();
@@ -1231,7 +1229,7 @@ namespace ZenlaLin
                                         int readmodbus = Convert.ToInt32(si[0].Replace('P', '0') + si[1]);
                                         // Because of ">=", among rows sharing the highest address
                                         // the last one wins. That row's data type decides in
-                                        // ReadgroupRrgister how many extra words are read.
+                                        // ReadgroupRegister how many extra words are read.
                                         if (readmodbus >= maxreadnum)
                                         {
                                             maxreadnum = readmodbus;
@@ -1243,7 +1241,7 @@ namespace ZenlaLin
                                         }
                                     }
                                 }
-                                ReadgroupRrgister(minreadnum, maxreadnum, maxreadrowindex);
+                                ReadgroupRegister(minreadnum, maxreadnum, maxreadrowindex);
                             }
                         }
                         readisfirst = false;
@@ -1280,7 +1278,7 @@ namespace ZenlaLin
                                             }
                                         }
                                     }
-                                    ReadgroupRrgister(minreadnum, maxreadnum, maxreadrowindex);
+                                    ReadgroupRegister(minreadnum, maxreadnum, maxreadrowindex);
                                 }
                             }
                         }
@@ -1311,7 +1309,7 @@ namespace ZenlaLin
                                     }
                                 }
                             }
-                            ReadgroupRrgister(minreadnum, maxreadnum, maxreadrowindex);
+                            ReadgroupRegister(minreadnum, maxreadnum, maxreadrowindex);
                         }
                     }
                     // errortext already holds the addresses that failed in ReadModbusMode; the
@@ -1335,7 +1333,6 @@ namespace ZenlaLin
                 }
                 // The text copy is rebuilt even when the port is closed, from whatever the grid
                 // holds.
-                DebugForm.nomodbussavefile = "";
                 DebugForm.nomodbussavefile = "RT parameter list\r\n" + ProductModel + "\r\n";
                 for (int i = 0; i < Xmldata.Rows.Count - 1; i++)
                 {
@@ -1348,7 +1345,7 @@ namespace ZenlaLin
                 Console.WriteLine(ex.Message);
             }
         }
-        private void ReadgroupRrgister(int startmodbus, int endmodbus, int xmlrow)
+        private void ReadgroupRegister(int startmodbus, int endmodbus, int xmlrow)
         {
             // One block read fills this buffer of 100 words. A group's span plus the extra words
             // of its last parameter has to fit in it for the decode loop below to stay in range.
@@ -1358,8 +1355,8 @@ namespace ZenlaLin
             // inclusive: 100..110 gives 11. It is negative only when the caller matched no rows,
             // where the start values 100000 and 0 give 0 - 100000 + 1 = -99999. In that case it is
             // only logged and the method goes on.
-            int so = endmodbus - startmodbus + 1;
-            if (so < 0)
+            int registerCount = endmodbus - startmodbus + 1;
+            if (registerCount < 0)
             {
                 Console.WriteLine(startmodbus + "  " + endmodbus);
                 Console.WriteLine("计算寄存器个数出现问题");
@@ -1372,34 +1369,34 @@ namespace ZenlaLin
                 // returned.
                 Reusecommon.Reuse.modbusdelay();
                 Reusecommon.Reuse.ModbusRWPriority = 2;
-                string group = Xmldata.Rows[xmlrow].Cells[4].Value.ToString();                
+                string datatype = Xmldata.Rows[xmlrow].Cells[4].Value.ToString();                
                 // The data type of the highest-address row (xmlrow) sets how far past the highest
                 // address the block read goes. A UDINT or DINT at the end needs one more word and
                 // an INT64 three more. For example, 100..110 ending in a DINT reads 11 + 1 = 12
                 // registers. A type string not listed here leaves readerror at -1, which sends the
                 // whole group to the one-by-one read below.
-                switch (group)
+                switch (datatype)
                 {
                     case "UDINT":
-                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, so + 1, readushort);
+                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, registerCount + 1, readushort);
                         break;
                     case "INT64":
-                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, so + 3, readushort);
+                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, registerCount + 3, readushort);
                         break;
                     case "DINT":
-                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, so + 1, readushort);
+                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, registerCount + 1, readushort);
                         break;
                     case "INT":
-                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, so, readushort);
+                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, registerCount, readushort);
                         break;
                     case "USINT":
-                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, so, readushort);
+                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, registerCount, readushort);
                         break;
                     case "SINT":
-                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, so, readushort);
+                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, registerCount, readushort);
                         break;
                     case "UINT":
-                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, so, readushort);
+                        readerror = ModbusRW.modbusRWcs.ReadRegister(Link.rc, startmodbus, registerCount, readushort);
                         break;
                 }
                 Reusecommon.Reuse.ModbusRWPriority = 3;
@@ -1410,28 +1407,28 @@ namespace ZenlaLin
                 {
                     for (int k = 0; k < groupxmlrowindex.Count; k++)
                     {
-                        int tp = groupxmlrowindex[k];
-                        string[] si = Xmldata.Rows[tp].Cells[0].Value.ToString().Split(new char[] { '.' });
+                        int row = groupxmlrowindex[k];
+                        string[] si = Xmldata.Rows[row].Cells[0].Value.ToString().Split(new char[] { '.' });
                         int readmodbus = Convert.ToInt32(si[0].Replace('P', '0') + si[1]);
                         // This loop only searches for that offset; j = readmodbus - startmodbus is
                         // the sole match.
-                        for (int j = 0; j < so; j++)
+                        for (int j = 0; j < registerCount; j++)
                         {
                             if (readmodbus == startmodbus + j)
                             {
-                                DataGridViewComboBoxCell DataGridViewComboBoxCellm = new DataGridViewComboBoxCell();
-                                if (Xmldata.Rows[tp].Cells[2].EditType == DataGridViewComboBoxCellm.EditType)//为DataGridViewComboBoxCell类型
+                                DataGridViewComboBoxCell comboCell = new DataGridViewComboBoxCell();
+                                if (Xmldata.Rows[row].Cells[2].EditType == comboCell.EditType)//为DataGridViewComboBoxCell类型
                                 {
-                                    DataGridViewComboBoxCellm = (DataGridViewComboBoxCell)Xmldata.Rows[tp].Cells[2];
-                                    int ints = -1;
-                                    for (int i = 0; i < DataGridViewComboBoxCellm.Items.Count; i++)
+                                    comboCell = (DataGridViewComboBoxCell)Xmldata.Rows[row].Cells[2];
+                                    int matchIndex = -1;
+                                    for (int i = 0; i < comboCell.Items.Count; i++)
                                     {
                                         // Options are "value-label" text. Only the part before the
                                         // first '-' is compared, with the register word as
                                         // unsigned decimal.
-                                        if (DataGridViewComboBoxCellm.Items[i].ToString().Split(new char[] { '-' })[0] == readushort[j].ToString())
+                                        if (comboCell.Items[i].ToString().Split(new char[] { '-' })[0] == readushort[j].ToString())
                                         {
-                                            ints = i;
+                                            matchIndex = i;
                                         }
                                     }
                                     // A read value with no matching option is added as "N-其它" and
@@ -1439,33 +1436,33 @@ namespace ZenlaLin
                                     // DataGridViewComboBoxCell needs that to display the value.
                                     // The added item is not in cellcn or cellen, so a language
                                     // switch rebuilds the list without it.
-                                    if (ints == -1)
+                                    if (matchIndex == -1)
                                     {
-                                        DataGridViewComboBoxCellm.Items.Add(readushort[j].ToString() + "-其它");
-                                        Xmldata.Rows[tp].Cells[2].Value = readushort[j].ToString() + "-其它";
+                                        comboCell.Items.Add(readushort[j].ToString() + "-其它");
+                                        Xmldata.Rows[row].Cells[2].Value = readushort[j].ToString() + "-其它";
                                     }
                                     else
                                     {
-                                        Xmldata.Rows[tp].Cells[2].Value = DataGridViewComboBoxCellm.Items[ints].ToString();
+                                        Xmldata.Rows[row].Cells[2].Value = comboCell.Items[matchIndex].ToString();
                                     }
                                 }
                                 else
                                 {
-                                    group = Xmldata.Rows[tp].Cells[4].Value.ToString();
-                                    switch (group)
+                                    datatype = Xmldata.Rows[row].Cells[4].Value.ToString();
+                                    switch (datatype)
                                     {
                                         #region 十进制
                                         case "UDINT":
                                             // Low word first: words 0x0002, 0x0001 give 0x00010002
                                             // = 65538.
-                                            uint valuring = Convert.ToUInt32(((uint)readushort[j + 1] << 16) + readushort[j]);
+                                            uint udintValue = ((uint)readushort[j + 1] << 16) + readushort[j];
                                             switch (NumBase)
                                             {
                                                 case 10:
-                                                    Xmldata.Rows[tp].Cells[2].Value = valuring;
+                                                    Xmldata.Rows[row].Cells[2].Value = udintValue;
                                                     break;
                                                 case 16:
-                                                    Xmldata.Rows[tp].Cells[2].Value = valuring.ToString("X");
+                                                    Xmldata.Rows[row].Cells[2].Value = udintValue.ToString("X");
                                                     break;
                                             }
                                             break;
@@ -1475,14 +1472,14 @@ namespace ZenlaLin
                                             // it adds as 0..4294967295 without sign extension.
                                             // Words 0, 1, 0, 0 (lowest first) give 65536, and a
                                             // top word of 0xFFFF gives a negative long.
-                                            long value64 = Convert.ToInt64((((long)(readushort[j + 3] << 16 | readushort[j + 2]) << 32) + (uint)(readushort[j + 1] << 16 | readushort[j])));
+                                            long value64 = ((long)(readushort[j + 3] << 16 | readushort[j + 2]) << 32) + (uint)(readushort[j + 1] << 16 | readushort[j]);
                                             switch (NumBase)
                                             {
                                                 case 10:
-                                                    Xmldata.Rows[tp].Cells[2].Value = value64;
+                                                    Xmldata.Rows[row].Cells[2].Value = value64;
                                                     break;
                                                 case 16:
-                                                    Xmldata.Rows[tp].Cells[2].Value = value64.ToString("X");
+                                                    Xmldata.Rows[row].Cells[2].Value = value64.ToString("X");
                                                     break;
                                             }
                                             break;
@@ -1491,14 +1488,14 @@ namespace ZenlaLin
                                             // lands in the sign bit. Words 0xFFFE, 0xFFFF give
                                             // -65536 + 65534 = -2, which prints as "FFFFFFFE" in
                                             // hex mode.
-                                            int valufd = Convert.ToInt32((readushort[j + 1] << 16) + readushort[j]);
+                                            int dintValue = (readushort[j + 1] << 16) + readushort[j];
                                             switch (NumBase)
                                             {
                                                 case 10:
-                                                    Xmldata.Rows[tp].Cells[2].Value = valufd;
+                                                    Xmldata.Rows[row].Cells[2].Value = dintValue;
                                                     break;
                                                 case 16:
-                                                    Xmldata.Rows[tp].Cells[2].Value = valufd.ToString("X");
+                                                    Xmldata.Rows[row].Cells[2].Value = dintValue.ToString("X");
                                                     break;
                                             }
                                             break;
@@ -1508,10 +1505,10 @@ namespace ZenlaLin
                                                 case 10:
                                                     // The cast reinterprets the word as signed: 0xFFFF
                                                     // shows -1 in decimal and "FFFF" in hex.
-                                                    Xmldata.Rows[tp].Cells[2].Value = (Int16)readushort[j];
+                                                    Xmldata.Rows[row].Cells[2].Value = (Int16)readushort[j];
                                                     break;
                                                 case 16:
-                                                    Xmldata.Rows[tp].Cells[2].Value = ((Int16)readushort[j]).ToString("X");
+                                                    Xmldata.Rows[row].Cells[2].Value = ((Int16)readushort[j]).ToString("X");
                                                     break;
                                             }
                                             break;
@@ -1520,10 +1517,10 @@ namespace ZenlaLin
                                             {
                                                 case 10:
                                                     // Only the low byte is kept: 0x1234 shows 52 (0x34).
-                                                    Xmldata.Rows[tp].Cells[2].Value = (UInt16)(readushort[j] & 0xff);
+                                                    Xmldata.Rows[row].Cells[2].Value = (UInt16)(readushort[j] & 0xff);
                                                     break;
                                                 case 16:
-                                                    Xmldata.Rows[tp].Cells[2].Value = ((UInt16)((readushort[j]) & 0xff)).ToString("X");
+                                                    Xmldata.Rows[row].Cells[2].Value = ((UInt16)((readushort[j]) & 0xff)).ToString("X");
                                                     break;
                                             }
                                             break;
@@ -1533,10 +1530,10 @@ namespace ZenlaLin
                                                 case 10:
                                                     // The low byte is read as a signed byte, so the
                                                     // shown value is -128..127; 0xFF shows -1.
-                                                    Xmldata.Rows[tp].Cells[2].Value = (sbyte)(readushort[j] & 0xff);
+                                                    Xmldata.Rows[row].Cells[2].Value = (sbyte)(readushort[j] & 0xff);
                                                     break;
                                                 case 16:
-                                                    Xmldata.Rows[tp].Cells[2].Value = ((Int16)((readushort[j]) & 0xff)).ToString("X"); ;
+                                                    Xmldata.Rows[row].Cells[2].Value = ((Int16)((readushort[j]) & 0xff)).ToString("X");
                                                     break;
                                             }
                                             break;
@@ -1544,10 +1541,10 @@ namespace ZenlaLin
                                             switch (NumBase)
                                             {
                                                 case 10:
-                                                    Xmldata.Rows[tp].Cells[2].Value = readushort[j];
+                                                    Xmldata.Rows[row].Cells[2].Value = readushort[j];
                                                     break;
                                                 case 16:
-                                                    Xmldata.Rows[tp].Cells[2].Value = readushort[j].ToString("X");
+                                                    Xmldata.Rows[row].Cells[2].Value = readushort[j].ToString("X");
                                                     break;
                                             }
                                             break;
@@ -1569,7 +1566,7 @@ namespace ZenlaLin
                         {
                             Reusecommon.Reuse.modbusdelay();
                             Reusecommon.Reuse.ModbusRWPriority = 1;
-                            ReadxmlRrgister(groupxmlrowindex[k]);
+                            ReadxmlRegister(groupxmlrowindex[k]);
                             Reusecommon.Reuse.ModbusRWPriority = 3;
                         }
                     }
@@ -1581,37 +1578,37 @@ namespace ZenlaLin
             }
         }
         /// <summary>
-        /// Reads readcout words. A failure is retried every 10 ms, at most three more times, four
+        /// Reads readCount words. A failure is retried every 10 ms, at most three more times, four
         /// tries in all, and fewer if readbtnisopen is cleared. After the last failed try the
         /// address is appended to errortext as "addr、". A read that never succeeds returns null, so
         /// the caller's use of it throws into its catch and the cell keeps its value.
         /// </summary>
-        private ushort[] ReadModbusMode(int modbusaddr, int readcout, int rowindex)
+        private ushort[] ReadModbusMode(int modbusaddr, int readCount, int rowindex)
         {
             // Four words cover the widest type, INT64.
             ushort[] re = new ushort[4];
-            int reu = ModbusRW.modbusRWcs.ReadRegister(Link.rc, modbusaddr, readcout, re);
+            int reu = ModbusRW.modbusRWcs.ReadRegister(Link.rc, modbusaddr, readCount, re);
             if (reu != 0)
             {
-                int tp = 0;
+                int tries = 0;
                 while (reu != 0 && ZenlaLin.readbtnisopen)
                 {
                     System.Threading.Thread.Sleep(10);
-                    reu = ModbusRW.modbusRWcs.ReadRegister(Link.rc, modbusaddr, readcout, re);
+                    reu = ModbusRW.modbusRWcs.ReadRegister(Link.rc, modbusaddr, readCount, re);
                     if (reu != 0)
                     {
-                        if (tp == 2)
+                        if (tries == 2)
                         {
                             LoadandSendprogressForm.errortext += modbusaddr.ToString() + "、";
                             break;
                         }
                     }
-                    tp++;
+                    tries++;
                 }
             }
             return reu == 0 ? re : null;
         }
-        private void ReadxmlRrgister(int rowindex)
+        private void ReadxmlRegister(int rowindex)
         {
             try
             {
@@ -1620,19 +1617,18 @@ namespace ZenlaLin
                     string[] si = Xmldata.Rows[rowindex].Cells[0].Value.ToString().Split(new char[] { '.' });
                     // Same address rule as the block read: "P01.05" gives 105.
                     int modbusr = Convert.ToInt32(si[0].Replace('P', '0') + si[1]);
-                    DataGridViewComboBoxCell DataGridViewComboBoxCellm = new DataGridViewComboBoxCell();
+                    DataGridViewComboBoxCell comboCell = new DataGridViewComboBoxCell();
                     // Unlike the block read, a value with no matching option leaves the cell
                     // unchanged here.
-                    if (Xmldata.Rows[rowindex].Cells[2].EditType == DataGridViewComboBoxCellm.EditType)//为DataGridViewComboBoxCell类型
+                    if (Xmldata.Rows[rowindex].Cells[2].EditType == comboCell.EditType)//为DataGridViewComboBoxCell类型
                     {
-                        ushort[] readushort = new ushort[4];
-                        readushort = ReadModbusMode(modbusr, 1, rowindex);
-                        DataGridViewComboBoxCellm = (DataGridViewComboBoxCell)Xmldata.Rows[rowindex].Cells[2];
-                        for (int i = 0; i < DataGridViewComboBoxCellm.Items.Count; i++)
+                        ushort[] readushort = ReadModbusMode(modbusr, 1, rowindex);
+                        comboCell = (DataGridViewComboBoxCell)Xmldata.Rows[rowindex].Cells[2];
+                        for (int i = 0; i < comboCell.Items.Count; i++)
                         {
-                            if (DataGridViewComboBoxCellm.Items[i].ToString().Split(new char[] { '-' })[0] == readushort[0].ToString())
+                            if (comboCell.Items[i].ToString().Split(new char[] { '-' })[0] == readushort[0].ToString())
                             {
-                                Xmldata.Rows[rowindex].Cells[2].Value = DataGridViewComboBoxCellm.Items[i].ToString();
+                                Xmldata.Rows[rowindex].Cells[2].Value = comboCell.Items[i].ToString();
                             }
                         }
                     }
@@ -1643,8 +1639,7 @@ namespace ZenlaLin
                         { 
                             #region 十进制
                             case "USINT":
-                                ushort[] readushort = new ushort[4];
-                                readushort = ReadModbusMode(modbusr,1, rowindex);
+                                ushort[] readushort = ReadModbusMode(modbusr,1, rowindex);
                                 switch (NumBase)
                                 {
                                     case 10:
@@ -1656,21 +1651,19 @@ namespace ZenlaLin
                                 }
                                 break;
                             case "SINT":
-                                ushort[] readushortsim = new ushort[4];
-                                readushortsim = ReadModbusMode(modbusr,1, rowindex);
+                                ushort[] readushortsim = ReadModbusMode(modbusr,1, rowindex);
                                 switch (NumBase)
                                 {
                                     case 10:
                                         Xmldata.Rows[rowindex].Cells[2].Value = (sbyte)(readushortsim[0] & 0xff);
                                         break;
                                     case 16:
-                                        Xmldata.Rows[rowindex].Cells[2].Value = ((Int16)((readushortsim[0]) & 0xff)).ToString("X"); ;
+                                        Xmldata.Rows[rowindex].Cells[2].Value = ((Int16)((readushortsim[0]) & 0xff)).ToString("X");
                                         break;
                                 }
                                 break;
                             case "UINT":
-                                ushort[] readushortu = new ushort[4];
-                                readushortu = ReadModbusMode(modbusr,1, rowindex);
+                                ushort[] readushortu = ReadModbusMode(modbusr,1, rowindex);
                                 switch (NumBase)
                                 {
                                     case 10:
@@ -1682,8 +1675,7 @@ namespace ZenlaLin
                                 }
                                 break;
                             case "INT":
-                                ushort[] readushorti = new ushort[4];
-                                readushorti = ReadModbusMode(modbusr,1, rowindex);
+                                ushort[] readushorti = ReadModbusMode(modbusr,1, rowindex);
                                 switch (NumBase)
                                 {
                                     case 10:
@@ -1695,10 +1687,9 @@ namespace ZenlaLin
                                 }
                                 break;
                             case "UDINT":
-                                ushort[] readushortud = new ushort[4];
-                                readushortud = ReadModbusMode(modbusr,2, rowindex);
+                                ushort[] readushortud = ReadModbusMode(modbusr,2, rowindex);
                                 // Same word order as the block read: low word first.
-                                uint uredvalue = Convert.ToUInt32(((uint)readushortud[1] << 16) + readushortud[0]);
+                                uint uredvalue = ((uint)readushortud[1] << 16) + readushortud[0];
                                 switch (NumBase)
                                 {
                                     case 10:
@@ -1710,11 +1701,10 @@ namespace ZenlaLin
                                 }
                                 break;
                             case "DINT":
-                                ushort[] readushortd = new ushort[4];
-                                readushortd = ReadModbusMode(modbusr,2, rowindex);
+                                ushort[] readushortd = ReadModbusMode(modbusr,2, rowindex);
                                 // Same sign rule as the block read: bit 15 of the high word
                                 // becomes the sign.
-                                int redvalue = Convert.ToInt32((readushortd[1] << 16) + readushortd[0]);
+                                int redvalue = (readushortd[1] << 16) + readushortd[0];
                                 switch (NumBase)
                                 {
                                     case 10:
@@ -1726,9 +1716,8 @@ namespace ZenlaLin
                                 }
                                 break;
                             case "INT64":
-                                ushort[] readushortd64 = new ushort[4];
-                                readushortd64 = ReadModbusMode(modbusr,4, rowindex);
-                                long rvalue64 = Convert.ToInt64((((long)(readushortd64[3] << 16 | readushortd64[2]) << 32) + (uint)(readushortd64[1] << 16 | readushortd64[0])));
+                                ushort[] readushortd64 = ReadModbusMode(modbusr,4, rowindex);
+                                long rvalue64 = ((long)(readushortd64[3] << 16 | readushortd64[2]) << 32) + (uint)(readushortd64[1] << 16 | readushortd64[0]);
                                 switch (NumBase)
                                 {
                                     case 10:
@@ -1810,11 +1799,11 @@ namespace ZenlaLin
                                     if (cellnumber1 == cellnumber)
                                     {
                                         dc.Items.Add(cellcn[j]);
-                                        string[] sttr;
-                                        sttr = cellcn[j].Split(new char[] { '-' });
+                                        string[] optionParts;
+                                        optionParts = cellcn[j].Split(new char[] { '-' });
                                         // Prefixes are compared as strings, so "02" and "2" do not
                                         // match. With no match the first option is selected.
-                                        if (values[0] == sttr[0])
+                                        if (values[0] == optionParts[0])
                                         {
                                             selectedIndex = cellnumber2;
                                         }
@@ -1878,9 +1867,9 @@ namespace ZenlaLin
                                     if (cellnumber1 == cellnumbe)
                                     {
                                         dc.Items.Add(cellen[j]);
-                                        string[] sttr;
-                                        sttr = cellen[j].Split(new char[] { '-' });
-                                        if (values[0] == sttr[0])
+                                        string[] optionParts;
+                                        optionParts = cellen[j].Split(new char[] { '-' });
+                                        if (values[0] == optionParts[0])
                                         {
                                             selectedIndex = cellnumber2;
                                         }
@@ -1940,8 +1929,8 @@ namespace ZenlaLin
                         {
                             string[] sn = Xmldata.Rows[e.RowIndex].Cells[0].Value.ToString().Split(new char[] { '.' });
                             int modbus_address = Convert.ToInt32(sn[0].Replace('P', '0') + sn[1]);
-                            DataGridViewComboBoxCell DataGridViewComboBoxCellm = new DataGridViewComboBoxCell();
-                            if (Xmldata.Rows[e.RowIndex].Cells[2].EditType == DataGridViewComboBoxCellm.EditType)//为DataGridViewComboBoxCell类型
+                            DataGridViewComboBoxCell comboCell = new DataGridViewComboBoxCell();
+                            if (Xmldata.Rows[e.RowIndex].Cells[2].EditType == comboCell.EditType)//为DataGridViewComboBoxCell类型
                             {
                                 string[] values = Xmldata.Rows[e.RowIndex].Cells[2].Value.ToString().Split(new char[] { '-' });
                                 Reusecommon.Reuse.modbusdelay();
@@ -2196,14 +2185,14 @@ namespace ZenlaLin
                     {
                         if (!LoadandSendprogressForm.formisopen)
                         {
-                            LoadandSendprogressForm intel = new LoadandSendprogressForm();
-                            intel.TopLevel = true;
+                            LoadandSendprogressForm progressForm = new LoadandSendprogressForm();
+                            progressForm.TopLevel = true;
                             LoadandSendprogressForm.formisopen = true;
-                            intel.Show();
+                            progressForm.Show();
                         }
                         ZenlaLin.readbtnisopen = true;
-                        System.Threading.Thread threa = new System.Threading.Thread(ReadAllRegister);
-                        threa.Start();
+                        System.Threading.Thread readThread = new System.Threading.Thread(ReadAllRegister);
+                        readThread.Start();
                     }
                 }
             }

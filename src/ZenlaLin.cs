@@ -87,14 +87,14 @@ namespace ZenlaLin
             {
                 if (!LoadandSendprogressForm.formisopen)
                 {
-                    LoadandSendprogressForm intel = new LoadandSendprogressForm();
-                    intel.TopLevel = true;
+                    LoadandSendprogressForm progressForm = new LoadandSendprogressForm();
+                    progressForm.TopLevel = true;
                     LoadandSendprogressForm.formisopen = true;
-                    intel.Show();
+                    progressForm.Show();
                 }
                 readbtnisopen = true;
-                Thread threa = new Thread(parameterForm.ReadAllRegister);
-                threa.Start();
+                Thread readThread = new Thread(parameterForm.ReadAllRegister);
+                readThread.Start();
             }
             else
             {

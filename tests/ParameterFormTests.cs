@@ -145,14 +145,14 @@ public class ParameterFormTests
             ToolStripItem hex = window.Grid.ContextMenuStrip.Items[1];
             try
             {
-                Private.Call(window.Parameters, "Menu_Item2_Click", hex, EventArgs.Empty);
+                Private.Call(window.Parameters, "HexMenuItem_Click", hex, EventArgs.Empty);
                 Assert.Equal("FFEC", window.Value("P01.01"));
                 Assert.Equal("FF", window.Value("P02.10"));
                 Assert.Equal("FFFFFFFE", window.Value("P01.04"));
             }
             finally
             {
-                Private.Call(window.Parameters, "Menu_Item1_Click", window.Grid.ContextMenuStrip.Items[0], EventArgs.Empty);
+                Private.Call(window.Parameters, "DecimalMenuItem_Click", window.Grid.ContextMenuStrip.Items[0], EventArgs.Empty);
             }
             Assert.Equal((short)-20, window.Value("P01.01"));
         }
