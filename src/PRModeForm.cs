@@ -33,7 +33,7 @@ namespace ZenlaLin
             Point_data.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
             Point_data.Columns[0].HeaderText = "Name";
             // One row per point field, and the row index is the field number
-            // Point_data_CellEndEdit switches on. The labels P1 to P12 stay until Changelangeuage
+            // Point_data_CellEndEdit switches on. The labels P1 to P12 stay until Changelanguage
             // renames the rows.
             Point_data.Rows.Add(12);
             for (int i = 0; i < 12; i++)
@@ -63,9 +63,9 @@ namespace ZenlaLin
         /// 0 selects Chinese and 1 English; any other value leaves the screen unchanged. Each call
         /// puts a new combo cell in row 0 showing "1-ABS", whatever mode the current point holds.
         /// </summary>
-        public void Changelangeuage(int Langeuage)
+        public void Changelanguage(int language)
         {
-            switch (Langeuage)
+            switch (language)
             {
                 case 0:                    
                     Point_data.Columns[0].HeaderText = "名称";
@@ -253,7 +253,7 @@ namespace ZenlaLin
                         Point_Push.Add(data[i * 16 + 6]);
                         Point_zonef.Add((data[i * 16 + 8] << 16) + data[i * 16 + 7]);
                         Point_zonen.Add((data[i * 16 + 10] << 16) + data[i * 16 + 9]);
-                        Point_nigpos.Add(Convert.ToUInt32(((uint)data[i * 16 + 12] << 16) + data[i * 16 + 11]));
+                        Point_nigpos.Add(((uint)data[i * 16 + 12] << 16) + data[i * 16 + 11]);
                         Point_transfer.Add(data[i * 16 + 13]);
                         Point_flag.Add(data[i * 16 + 14]);
                         Point_Timing.Add(data[i * 16 + 15]);
@@ -292,7 +292,7 @@ namespace ZenlaLin
                     Point_Push.Add(data2[i * 16 + 6]);
                     Point_zonef.Add((data2[i * 16 + 8] << 16) + data2[i * 16 + 7]);
                     Point_zonen.Add((data2[i * 16 + 10] << 16) + data2[i * 16 + 9]);
-                    Point_nigpos.Add(Convert.ToUInt32(((uint)data2[i * 16 + 12] << 16) + data2[i * 16 + 11]));
+                    Point_nigpos.Add(((uint)data2[i * 16 + 12] << 16) + data2[i * 16 + 11]);
                     Point_transfer.Add(data2[i * 16 + 13]);
                     Point_flag.Add(data2[i * 16 + 14]);
                     Point_Timing.Add(data2[i * 16 + 15]);
@@ -315,7 +315,7 @@ namespace ZenlaLin
                     // Uses the same mapping as ReadRegister. Point 13 gives Addr 2 and Remainder
                     // 1, so its slot starts at 2400 + 200 + 16 = 2616 and its position words are
                     // 2617 and 2618.
-                    int Addr = (int)Math.Floor((double)PrIndex / 6) ;
+                    int Addr = PrIndex / 6;
                     int Remainder = PrIndex  % 6 ;
                     short[] word = new short[2];
                     Int64 temp = 0;
@@ -326,14 +326,14 @@ namespace ZenlaLin
                             {
                                 // Combo items have the form "n-NAME", and the digits before '-'
                                 // are the mode number sent: "3-ABS_A" writes 3. Items added in
-                                // Changelangeuage must keep that prefix.
+                                // Changelanguage must keep that prefix.
                                 string[] tmp = Point_data.Rows[0].Cells[1].Value.ToString().Split(new char[] { '-' });
                                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                                info21.rc = Link.rc;
-                                info21.Addr = 2400 + Addr * 100 + Remainder * 16;
-                                info21.value =Convert.ToInt16(tmp[0]);
-                                tri.Add(info21);
+                                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                                info.rc = Link.rc;
+                                info.Addr = 2400 + Addr * 100 + Remainder * 16;
+                                info.value =Convert.ToInt16(tmp[0]);
+                                tri.Add(info);
                                 Reusecommon.Reuse.AddModbusWrite(tri);
                                 // Queued writes update the cached list at once, without waiting
                                 // for the queue's result.
@@ -372,14 +372,14 @@ namespace ZenlaLin
                         case 2:
                             {
                                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                                info21.rc = Link.rc;
-                                info21.Addr = 2403 + Addr * 100 + Remainder * 16;
+                                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                                info.rc = Link.rc;
+                                info.Addr = 2403 + Addr * 100 + Remainder * 16;
                                 // Convert.ToUInt16 accepts 0 to 65535. Any other value throws, and
                                 // the catch at the end of the handler reports it, so nothing is
                                 // queued.
-                                info21.value = Convert.ToUInt16(Point_data.Rows[2].Cells[1].Value);
-                                tri.Add(info21);
+                                info.value = Convert.ToUInt16(Point_data.Rows[2].Cells[1].Value);
+                                tri.Add(info);
                                 Reusecommon.Reuse.AddModbusWrite(tri);
                                 Point_Vel[PrIndex] = Convert.ToUInt16(Point_data.Rows[2].Cells[1].Value);
                             }
@@ -387,11 +387,11 @@ namespace ZenlaLin
                         case 3:
                             {
                                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                                info21.rc = Link.rc;
-                                info21.Addr = 2404 + Addr * 100 + Remainder * 16;
-                                info21.value = Convert.ToUInt16(Point_data.Rows[3].Cells[1].Value);
-                                tri.Add(info21);
+                                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                                info.rc = Link.rc;
+                                info.Addr = 2404 + Addr * 100 + Remainder * 16;
+                                info.value = Convert.ToUInt16(Point_data.Rows[3].Cells[1].Value);
+                                tri.Add(info);
                                 Reusecommon.Reuse.AddModbusWrite(tri);
                                 Point_ACC[PrIndex] = Convert.ToUInt16(Point_data.Rows[3].Cells[1].Value);
                             }
@@ -399,11 +399,11 @@ namespace ZenlaLin
                         case 4:
                             {
                                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                                info21.rc = Link.rc;
-                                info21.Addr = 2405 + Addr * 100 + Remainder * 16;
-                                info21.value = Convert.ToUInt16(Point_data.Rows[4].Cells[1].Value);
-                                tri.Add(info21);
+                                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                                info.rc = Link.rc;
+                                info.Addr = 2405 + Addr * 100 + Remainder * 16;
+                                info.value = Convert.ToUInt16(Point_data.Rows[4].Cells[1].Value);
+                                tri.Add(info);
                                 Reusecommon.Reuse.AddModbusWrite(tri);
                                 Point_DEC[PrIndex] = Convert.ToUInt16(Point_data.Rows[4].Cells[1].Value);
                             }
@@ -411,11 +411,11 @@ namespace ZenlaLin
                         case 5:
                             {
                                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                                info21.rc = Link.rc;
-                                info21.Addr = 2406 + Addr * 100 + Remainder * 16;
-                                info21.value = Convert.ToUInt16(Point_data.Rows[5].Cells[1].Value);
-                                tri.Add(info21);
+                                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                                info.rc = Link.rc;
+                                info.Addr = 2406 + Addr * 100 + Remainder * 16;
+                                info.value = Convert.ToUInt16(Point_data.Rows[5].Cells[1].Value);
+                                tri.Add(info);
                                 Reusecommon.Reuse.AddModbusWrite(tri);
                                 Point_Push[PrIndex] = Convert.ToUInt16(Point_data.Rows[5].Cells[1].Value);
                             }
@@ -489,11 +489,11 @@ namespace ZenlaLin
                         case 9:
                             {
                                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                                info21.rc = Link.rc;
-                                info21.Addr = 2413 + Addr * 100 + Remainder * 16;
-                                info21.value = Convert.ToUInt16(Point_data.Rows[9].Cells[1].Value);
-                                tri.Add(info21);
+                                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                                info.rc = Link.rc;
+                                info.Addr = 2413 + Addr * 100 + Remainder * 16;
+                                info.value = Convert.ToUInt16(Point_data.Rows[9].Cells[1].Value);
+                                tri.Add(info);
                                 Reusecommon.Reuse.AddModbusWrite(tri);
                                 Point_transfer[PrIndex] = Convert.ToUInt16(Point_data.Rows[9].Cells[1].Value);
                             }
@@ -501,11 +501,11 @@ namespace ZenlaLin
                         case 10:
                             {
                                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                                info21.rc = Link.rc;
-                                info21.Addr = 2414 + Addr * 100 + Remainder * 16;
-                                info21.value = Convert.ToUInt16(Point_data.Rows[10].Cells[1].Value);
-                                tri.Add(info21);
+                                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                                info.rc = Link.rc;
+                                info.Addr = 2414 + Addr * 100 + Remainder * 16;
+                                info.value = Convert.ToUInt16(Point_data.Rows[10].Cells[1].Value);
+                                tri.Add(info);
                                 Reusecommon.Reuse.AddModbusWrite(tri);
                                 Point_flag[PrIndex] = Convert.ToUInt16(Point_data.Rows[10].Cells[1].Value);
                             }
@@ -513,11 +513,11 @@ namespace ZenlaLin
                         case 11:
                             {
                                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                                info21.rc = Link.rc;
-                                info21.Addr = 2415 + Addr * 100 + Remainder * 16;
-                                info21.value = Convert.ToUInt16(Point_data.Rows[11].Cells[1].Value);
-                                tri.Add(info21);
+                                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                                info.rc = Link.rc;
+                                info.Addr = 2415 + Addr * 100 + Remainder * 16;
+                                info.value = Convert.ToUInt16(Point_data.Rows[11].Cells[1].Value);
+                                tri.Add(info);
                                 Reusecommon.Reuse.AddModbusWrite(tri);
                                 Point_Timing[PrIndex] = Convert.ToUInt16(Point_data.Rows[11].Cells[1].Value);
                             }
@@ -544,16 +544,16 @@ namespace ZenlaLin
             if (ModbusRW.sp.IsOpen)
             {
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1525;
-                info21.value = PrIndex + 1;
-                tri.Add(info21);
-                Reusecommon.TransmitingRegisterInfo info22 = new Reusecommon.TransmitingRegisterInfo();
-                info22.rc = Link.rc;
-                info22.Addr = 1524;
-                info22.value = 1;
-                tri.Add(info22);
+                Reusecommon.TransmitingRegisterInfo pointInfo = new Reusecommon.TransmitingRegisterInfo();
+                pointInfo.rc = Link.rc;
+                pointInfo.Addr = 1525;
+                pointInfo.value = PrIndex + 1;
+                tri.Add(pointInfo);
+                Reusecommon.TransmitingRegisterInfo triggerInfo = new Reusecommon.TransmitingRegisterInfo();
+                triggerInfo.rc = Link.rc;
+                triggerInfo.Addr = 1524;
+                triggerInfo.value = 1;
+                tri.Add(triggerInfo);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -569,11 +569,11 @@ namespace ZenlaLin
                 // override is a whole percent. It starts at 100.
                 int tempint = Convert.ToInt16(numericUpDown1.Value);
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1712;
-                info21.value = tempint;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1712;
+                info.value = tempint;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -590,11 +590,11 @@ namespace ZenlaLin
             if (ModbusRW.sp.IsOpen)
             {
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1528;
-                info21.value = 1;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1528;
+                info.value = 1;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -604,11 +604,11 @@ namespace ZenlaLin
             if (ModbusRW.sp.IsOpen)
             {
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1528;
-                info21.value = 0;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1528;
+                info.value = 0;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -634,11 +634,11 @@ namespace ZenlaLin
                 // Same 0 to 100 percent range as the override control, but this one starts at 0.
                 int tempint = Convert.ToInt16(numericUpDown2.Value);
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1713;
-                info21.value = tempint;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1713;
+                info.value = tempint;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -656,11 +656,11 @@ namespace ZenlaLin
                 }
                 int tempint = (int)Math.Round(1000 * width);
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1714;
-                info21.value = tempint;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1714;
+                info.value = tempint;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -675,11 +675,11 @@ namespace ZenlaLin
             if (ModbusRW.sp.IsOpen)
             {
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1523;
-                info21.value = 2;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1523;
+                info.value = 2;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -693,11 +693,11 @@ namespace ZenlaLin
             if (ModbusRW.sp.IsOpen)
             {
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1523;
-                info21.value = 0;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1523;
+                info.value = 0;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -707,11 +707,11 @@ namespace ZenlaLin
             if (ModbusRW.sp.IsOpen)
             {
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1523;
-                info21.value = 1;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1523;
+                info.value = 1;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -721,11 +721,11 @@ namespace ZenlaLin
             if (ModbusRW.sp.IsOpen)
             {
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1523;
-                info21.value = 0;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1523;
+                info.value = 0;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -738,11 +738,11 @@ namespace ZenlaLin
             if (ModbusRW.sp.IsOpen)
             {
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1523;
-                info21.value = 4;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1523;
+                info.value = 4;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }
@@ -752,11 +752,11 @@ namespace ZenlaLin
             if (ModbusRW.sp.IsOpen)
             {
                 List<Reusecommon.TransmitingRegisterInfo> tri = new List<Reusecommon.TransmitingRegisterInfo>();
-                Reusecommon.TransmitingRegisterInfo info21 = new Reusecommon.TransmitingRegisterInfo();
-                info21.rc = Link.rc;
-                info21.Addr = 1523;
-                info21.value = 3;
-                tri.Add(info21);
+                Reusecommon.TransmitingRegisterInfo info = new Reusecommon.TransmitingRegisterInfo();
+                info.rc = Link.rc;
+                info.Addr = 1523;
+                info.value = 3;
+                tri.Add(info);
                 Reusecommon.Reuse.AddModbusWrite(tri);
             }
         }

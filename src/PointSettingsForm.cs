@@ -62,7 +62,7 @@ namespace ZenlaLin
             // Node texts are 1-based (1 to 63), while the point arrays are 0-based.
             for (int i = 1; i < 64; i++)
             {
-                treeView1.Nodes["PRMode"].Nodes.Add(string.Format("[PR#{0}]",i.ToString()));
+                treeView1.Nodes["PRMode"].Nodes.Add(string.Format("[PR#{0}]", i));
             }
             treeView1.ExpandAll();
         }
@@ -114,7 +114,7 @@ namespace ZenlaLin
                     treeView1.Nodes[1].Text = "PRMode setting";
                     break;
             }
-            prmodeform.Changelangeuage(language);
+            prmodeform.Changelanguage(language);
             runSettingForm.changelanguage(language);
             iOSettingForm.changelanguage(language);
         }
@@ -130,7 +130,7 @@ namespace ZenlaLin
                     iOSettingForm.Hide();
                     prmodeform.Show();
                     toolStripStatusLabel1.Text = treeView1.SelectedNode.Text;
-                    prmodeform.PrIndex = Convert.ToInt16(treeView1.SelectedNode.Index);
+                    prmodeform.PrIndex = treeView1.SelectedNode.Index;
                 }
                 if (treeView1.SelectedNode == treeView1.Nodes[0].Nodes[0])
                 {
@@ -163,9 +163,8 @@ namespace ZenlaLin
         private void ShowData()
         {
            prmodeform.ischangevalue = true;
-           int prnum = Convert.ToInt16(treeView1.SelectedNode.Index);
-           DataGridViewComboBoxCell cb = new DataGridViewComboBoxCell();
-           cb = (DataGridViewComboBoxCell)prmodeform.Point_data.Rows[0].Cells[1];
+           int prnum = treeView1.SelectedNode.Index;
+           DataGridViewComboBoxCell cb = (DataGridViewComboBoxCell)prmodeform.Point_data.Rows[0].Cells[1];
            // The model cell shows the item whose text before the first '-' equals the model
            // number. There is no break, so the last such item wins. If none matches, the cell
            // keeps its previous value.
@@ -203,8 +202,7 @@ namespace ZenlaLin
            {
                if (j < 10)
                {
-                   DataGridViewComboBoxCell cb1 = new DataGridViewComboBoxCell();
-                   cb1 = (DataGridViewComboBoxCell)iOSettingForm.dataGridView1.Rows[0].Cells[1];
+                   DataGridViewComboBoxCell cb1 = (DataGridViewComboBoxCell)iOSettingForm.dataGridView1.Rows[0].Cells[1];
                    for (int i = 0; i < cb1.Items.Count; i++)
                    {
                        if ((cb1.Items[i].ToString()).Split('-')[0] == iOSettingForm.value[j])
@@ -311,8 +309,8 @@ namespace ZenlaLin
             // pri is reset before the worker starts, so the progress bar starts from 0 and the
             // worker's last value is not overwritten.
             pri = 0;
-            Thread WriteRegisterthread = new Thread(new ThreadStart(WriteRegisterThread));
-            WriteRegisterthread.Start();
+            Thread writeThread = new Thread(new ThreadStart(WriteRegisterThread));
+            writeThread.Start();
             isloadopen = true;//打开下载进度条
         }
         /// <summary>
