@@ -62,9 +62,9 @@ namespace ZenlaLin
 		/// <summary>
 		/// 0 fills Chinese text and 1 fills English text.
 		/// </summary>
-		public void changelanguage(int langeuage)
+		public void changelanguage(int language)
 		{
-			switch (langeuage)
+			switch (language)
 			{
 				case 0:
 					dataGridView1.Columns[0].HeaderText = "名称";

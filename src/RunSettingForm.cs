@@ -59,9 +59,9 @@ namespace ZenlaLin
         /// 0 fills Chinese text and 1 fills English text. Any other value leaves the grid text
         /// unchanged.
         /// </summary>
-        public void changelanguage(int langeuage)
+        public void changelanguage(int language)
         {
-            switch (langeuage)
+            switch (language)
             {
                 case 0:
                     dataGridView1.Columns[0].HeaderText = "名称";
@@ -228,13 +228,13 @@ namespace ZenlaLin
                             // UINT writes are queued through Reuse.AddModbusWrite rather than sent
                             // directly. Convert.ToUInt16 throws for values outside 0 to 65535.
                             case "UINT":
-                                List<TransmitingRegisterInfo> writeDataStrshui = new List<TransmitingRegisterInfo>();
-                                TransmitingRegisterInfo writeStrShui = new TransmitingRegisterInfo();
-                                writeStrShui.rc = Link.rc;
-                                writeStrShui.Addr = addr[e.RowIndex];
-                                writeStrShui.value = Convert.ToUInt16(value[e.RowIndex]);
-                                writeDataStrshui.Add(writeStrShui);
-                                Reuse.AddModbusWrite(writeDataStrshui);
+                                List<TransmitingRegisterInfo> writeList = new List<TransmitingRegisterInfo>();
+                                TransmitingRegisterInfo writeInfo = new TransmitingRegisterInfo();
+                                writeInfo.rc = Link.rc;
+                                writeInfo.Addr = addr[e.RowIndex];
+                                writeInfo.value = Convert.ToUInt16(value[e.RowIndex]);
+                                writeList.Add(writeInfo);
+                                Reuse.AddModbusWrite(writeList);
                                 break;
                             case "DINT":
                                 int data = Convert.ToInt32(value[e.RowIndex]);
