@@ -93,25 +93,22 @@ namespace ZenlaLin
                                 // Byte types keep only the low byte of the register.
                                 case "USINT": dataGridView1.Rows[i].Cells[k].Value = (ushort)(data[f] & 0x00FF); break;
                                 case "SINT": dataGridView1.Rows[i].Cells[k].Value = (sbyte)(data[f] & 0x00FF); break;
-                                case "UINT": dataGridView1.Rows[i].Cells[k].Value = (ushort)data[f]; break;
+                                case "UINT": dataGridView1.Rows[i].Cells[k].Value = data[f]; break;
                                 case "INT": dataGridView1.Rows[i].Cells[k].Value = (short)data[f]; break;
                                 case "UDINT":
                                     // The register at the lower address holds the low word. For
                                     // example, data[f]=0x0001 and data[f+1]=0x0002 give
                                     // 0x00020001.
-                                    uint data1 = unchecked((uint)((data[f + 1] << 16) | data[f]));
-                                    dataGridView1.Rows[i].Cells[k].Value = (uint)data1;
+                                    dataGridView1.Rows[i].Cells[k].Value = unchecked((uint)((data[f + 1] << 16) | data[f]));
                                     break;
                                 case "DINT":
-                                    int data2 = Convert.ToInt32((data[f + 1] << 16) | data[f]);
-                                    dataGridView1.Rows[i].Cells[k].Value = (int)data2;
+                                    dataGridView1.Rows[i].Cells[k].Value = (data[f + 1] << 16) | data[f];
                                     break;
                                 case "INT64":
                                     // The high pair is widened to Int64 before the 32-bit shift,
                                     // and the low pair is cast to uint so it adds as 0..4294967295
                                     // without borrowing from the high half.
-                                    Int64 data3 = Convert.ToInt64(((Int64)(data[f + 3] << 16 | data[f + 2]) << 32) + (uint)(data[f + 1] << 16 | data[f]));
-                                    dataGridView1.Rows[i].Cells[k].Value = data3;
+                                    dataGridView1.Rows[i].Cells[k].Value = ((Int64)(data[f + 3] << 16 | data[f + 2]) << 32) + (uint)(data[f + 1] << 16 | data[f]);
                                     break;
                             }
                         }
